@@ -119,7 +119,7 @@ namespace SF20
             Graphics graphics = Graphics.FromImage(this.Drop_Image[cNo].Image);
             // The icon file is loaded and disposed right after drawing, so the file is not held
             // open.
-            Image image = Image.FromFile(this.Change_Image(this.Access_Routine, cNo));
+            Image image = Image.FromFile(this.Change_Image(this.Access_Routine, cNo).Replace('\\', System.IO.Path.DirectorySeparatorChar));
             graphics.DrawImage(image, 0, 0, image.Width, image.Height);
             image.Dispose();
             // Start and end blocks show only their icon, with no caption.
@@ -128,7 +128,7 @@ namespace SF20
             StringFormat format = new StringFormat();
             format.Alignment = StringAlignment.Center;
             format.LineAlignment = StringAlignment.Center;
-            string com_Detail = this.Com_Detail(this.Com_Info[this.Access_Routine, cNo].Command_Name, this.Com_Info[this.Access_Routine, cNo].Para);
+            string com_Detail = Com_Detail(this.Com_Info[this.Access_Routine, cNo].Command_Name, this.Com_Info[this.Access_Routine, cNo].Para);
             // A full-colour timed block whose Para contains "0,0,0,0" is captioned as turning off
             // rather than on.
             if (this.Com_Info[this.Access_Routine, cNo].Command_Name == "full_time" && this.Com_Info[this.Access_Routine, cNo].Para.IndexOf("0,0,0,0") != -1)
@@ -146,7 +146,7 @@ namespace SF20
         /// Turns a command name and its comma-separated Para into caption text; field 0 is the
         /// kind, later fields are values such as seconds, hours, minutes or a brightness level.
         /// </summary>
-        private string Com_Detail(string comname, string para)
+        internal static string Com_Detail(string comname, string para)
         {
             string[] strArray = para.Split(',');
             if (comname == "full_time")
@@ -271,7 +271,7 @@ namespace SF20
         /// Maps the palette number being dragged to a command name; 11 and unknown numbers give an
         /// empty name.
         /// </summary>
-        private string Get_ComName(string No)
+        internal static string Get_ComName(string No)
         {
             switch (No)
             {
@@ -572,7 +572,7 @@ namespace SF20
             this.Access_Image_No = int.Parse((sender as PictureBox).Name.Remove(0, 10));
             this.Undo_List.Add("8=" + this.Com_Info[this.Access_Routine, this.Access_Image_No].No.ToString() + "-" + this.Com_Info[this.Access_Routine, this.Access_Image_No].Command_Name + "-" + this.Com_Info[this.Access_Routine, this.Access_Image_No].x.ToString() + "-" + this.Com_Info[this.Access_Routine, this.Access_Image_No].y.ToString() + "-" + this.Com_Info[this.Access_Routine, this.Access_Image_No].Before_No + "-" + this.Com_Info[this.Access_Routine, this.Access_Image_No].Next_No + "-" + this.Com_Info[this.Access_Routine, this.Access_Image_No].Next_No2 + "-" + this.Com_Info[this.Access_Routine, this.Access_Image_No].Para);
             this.UndoList_Adjust();
-            string comName = this.Get_ComName(this.Drag_No);
+            string comName = Get_ComName(this.Drag_No);
             // A block that stops being an if loses its second branch link.
             if (this.Com_Info[this.Access_Routine, this.Access_Image_No].Command_Name == "if" && comName != "if")
                 this.Com_Info[this.Access_Routine, this.Access_Image_No].Next_No2 = (string)null;

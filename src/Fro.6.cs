@@ -1,15 +1,11 @@
 using HidSharp;
 using Microsoft.Win32;
-using ProgramCheck;
-using SF20.Properties;
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.Drawing;
 using System.IO;
 using System.Windows.Forms;
-using Newtone.ImageKit.Win.ImageKit;
-using QuartzTypeLib;
 
 namespace SF20
 {

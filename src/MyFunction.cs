@@ -1,6 +1,8 @@
 using System;
 using System.IO;
+using System.Collections.Generic;
 using System.Globalization;
+using System.Text;
 /*
  * 汎用関数クラス
  */
@@ -456,6 +458,21 @@ namespace SF20 {
                 return true;
             else
                 return false;
+        }
+
+        /// <summary>保存ファイルの START から END までの行(共有リスト)を返す。ファイルがなければ空</summary>
+        public static List<string> Read_Share_List(string path)
+        {
+            List<string> list = new List<string>();
+            if (!File.Exists(path)) return list;
+            bool inList = false;
+            foreach (string line in File.ReadAllLines(path, Encoding.Default))
+            {
+                if (line == "START") inList = true;
+                if (inList) list.Add(line);
+                if (line == "END") break;
+            }
+            return list;
         }
 
     }

@@ -1,5 +1,4 @@
 using System.Windows.Forms;
-using Newtone.ImageKit.Win.ImageKit;
 
 
 namespace SF20

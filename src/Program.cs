@@ -1,5 +1,22 @@
+using System;
+using System.Windows.Forms;
+
 namespace SF20
 {
+    static class Program
+    {
+        /// <summary>
+        /// アプリケーションのメイン エントリ ポイントです。
+        /// </summary>
+        [STAThread]
+        static void Main()
+        {
+            Application.EnableVisualStyles();
+            Application.SetCompatibleTextRenderingDefault(false);
+            Application.Run(new Menu());
+        }
+    }
+
     /// <summary>
     /// Keeps every tab page the control started with, so hidden pages can be shown again in their
     /// first order.

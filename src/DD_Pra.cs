@@ -1,0 +1,9 @@
+namespace SF20
+{
+    /// <summary>
+    /// 練習コースの画面
+    /// </summary>
+    public class DD_Pra : DD
+    {
+    }
+}
