@@ -882,6 +882,10 @@ namespace SF20
                 if (CMess == DialogResult.No) { e.Cancel = true; }
             }
             timer1.Enabled = false;
+            if (e.Cancel) return;
+            device.Dispose();
+            // 表示切替でなければメニューに戻る
+            if (MyConst.Change_Step != true) { new Menu().Show(); }
         }
 
 

@@ -765,12 +765,11 @@ namespace SF20
                         }
 
                         // The cached lines from START to END are compared, line by line, with the
-                        // current share list. The file is saved again on each mismatch. A share
-                        // list shorter than the cached block throws, and the catch below swallows
-                        // it, which leaves the mode unchanged.
+                        // current share list. The file is saved again on each mismatch; a share
+                        // list shorter than the cached block counts as a mismatch.
                         for (int i = point; i <= end; i++)
                         {
-                            if (!(gettext[i] == dataList[i - point]))
+                            if (i - point >= dataList.Count || !(gettext[i] == dataList[i - point]))
                             {
                                 Create_Save_List();
 
