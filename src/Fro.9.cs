@@ -4,7 +4,6 @@ using System.Drawing;
 using System.Drawing.Imaging;
 using System.IO;
 using System.Linq;
-using System.Net;
 using System.Text;
 using System.Windows.Forms;
 
@@ -256,6 +255,12 @@ namespace SF20
 
         #region レポート
 
+        // HTML の本文に書ける文字列にする
+        private static string Html_Text(string text)
+        {
+            return (text ?? "").Replace("&", "&amp;").Replace("<", "&lt;").Replace(">", "&gt;").Replace("\"", "&quot;");
+        }
+
         private void レポート作成ToolStripMenuItem_Click(object sender, EventArgs e)
         {
             Report report = new Report();
@@ -263,21 +268,21 @@ namespace SF20
             try
             {
                 MyFunction.Report_Folder_Create();
-                string folder = Path.Combine(MyFunction.Base_Folder_Name(), "Report");
+                string folder = MyFunction.Base_Folder_Name() + @"Report" + @"\";
                 string image = "flow" + Access_Routine.ToString() + ".png";
-                DropPanel.Image.Save(Path.Combine(Path.Combine(folder, "Img"), image), ImageFormat.Png);
+                DropPanel.Image.Save((folder + @"Img" + @"\" + image).Replace('\\', Path.DirectorySeparatorChar), ImageFormat.Png);
                 string[] labels = { "年", "組", "番", "名前", "題名", "構想", "仕様", "工夫", "感想" };
                 string[] values = { MyConst.reponen, MyConst.repokumi, MyConst.repoban, MyConst.reponame, MyConst.repotitle,
                     MyConst.repokoso, MyConst.reposiyou, MyConst.repokuhu, MyConst.repokanso };
                 StringBuilder html = new StringBuilder();
-                html.AppendLine("<!DOCTYPE html>\n<html lang=\"ja\">\n<head><meta charset=\"utf-8\"><title>" + WebUtility.HtmlEncode(MyConst.repotitle) + "</title></head>\n<body>");
-                html.AppendLine("<h1>" + WebUtility.HtmlEncode(MyConst.repotitle) + "</h1>\n<table border=\"1\">");
+                html.AppendLine("<!DOCTYPE html>\n<html lang=\"ja\">\n<head><meta charset=\"utf-8\"><title>" + Html_Text(MyConst.repotitle) + "</title></head>\n<body>");
+                html.AppendLine("<h1>" + Html_Text(MyConst.repotitle) + "</h1>\n<table border=\"1\">");
                 for (int i = 0; i < labels.Length; i++)
                 {
-                    html.AppendLine("<tr><th>" + labels[i] + "</th><td>" + WebUtility.HtmlEncode(values[i] ?? "").Replace("\r\n", "<br>") + "</td></tr>");
+                    html.AppendLine("<tr><th>" + labels[i] + "</th><td>" + Html_Text(values[i]).Replace("\r\n", "<br>") + "</td></tr>");
                 }
                 html.AppendLine("</table>\n<p><img src=\"Img/" + image + "\" alt=\"フローチャート\"></p>\n</body>\n</html>");
-                string path = Path.Combine(folder, "report.html");
+                string path = folder + "report.html";
                 File.WriteAllText(path, html.ToString(), new UTF8Encoding(false));
                 MessageBox.Show("レポートを作成しました。" + Environment.NewLine + path, "確認", MessageBoxButtons.OK);
             }

@@ -9,19 +9,22 @@ namespace SF20.Tests
         [Fact]
         public void TabPageManager_shows_a_hidden_page_in_its_first_place_and_skips_a_call_that_changes_nothing()
         {
-            TabControl tabs = new TabControl();
-            TabPage[] pages = { new TabPage("a"), new TabPage("b"), new TabPage("c") };
-            tabs.TabPages.AddRange(pages);
-            TabPageManager manager = new TabPageManager(tabs);
-            manager.ChangeTabPageVisible(1, false);
-            Assert.Equal(new[] { pages[0], pages[2] }, tabs.TabPages.Cast<TabPage>());
-            manager.ChangeTabPageVisible(1, true);
-            Assert.Equal(pages, tabs.TabPages.Cast<TabPage>());
+            Ui.Run(() =>
+            {
+                TabControl tabs = new TabControl();
+                TabPage[] pages = { new TabPage("a"), new TabPage("b"), new TabPage("c") };
+                tabs.TabPages.AddRange(pages);
+                TabPageManager manager = new TabPageManager(tabs);
+                manager.ChangeTabPageVisible(1, false);
+                Assert.Equal(new[] { pages[0], pages[2] }, tabs.TabPages.Cast<TabPage>());
+                manager.ChangeTabPageVisible(1, true);
+                Assert.Equal(pages, tabs.TabPages.Cast<TabPage>());
 
-            TabPage extra = new TabPage("x");
-            tabs.TabPages.Add(extra);
-            manager.ChangeTabPageVisible(2, true);
-            Assert.Contains(extra, tabs.TabPages.Cast<TabPage>());
+                TabPage extra = new TabPage("x");
+                tabs.TabPages.Add(extra);
+                manager.ChangeTabPageVisible(2, true);
+                Assert.Contains(extra, tabs.TabPages.Cast<TabPage>());
+            });
         }
 
         [Fact]

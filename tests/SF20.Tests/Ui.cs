@@ -171,7 +171,7 @@ namespace SF20.Tests
                 if (m != null)
                 {
                     try { return m.Invoke(m.IsStatic ? null : o, args); }
-                    catch (TargetInvocationException ex) { throw ex.InnerException; }
+                    catch (TargetInvocationException ex) { System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(ex.InnerException).Throw(); throw; }
                 }
             }
             throw new MissingMethodException(name);
