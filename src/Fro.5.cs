@@ -872,10 +872,11 @@ namespace SF20
 
         /// <summary>
         /// Asks before closing only when blocks exist and the current save data differs from the
-        /// last saved copy. Check_SaveFile compares Save_List, which is rebuilt only on save.
+        /// last saved copy. Save_List is rebuilt here, so edits made after a save count.
         /// </summary>
         private void Fro_FormClosing(object sender, FormClosingEventArgs e)
         {
+            if (MyConst.Change_Step != true && Get_Com_Count() > 0) { Create_Save_List(); }
             if ((Get_Com_Count() > 0) && !Check_SaveFile(Save_List) && MyConst.Change_Step != true)
             {
                 DialogResult CMess = MessageBox.Show("画面を閉じるとプログラムは消去されます。よろしいですか？", "確認", MessageBoxButtons.YesNo);

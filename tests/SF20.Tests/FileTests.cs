@@ -49,7 +49,7 @@ namespace SF20.Tests
         }
 
         [Fact]
-        public void Save_as_adds_the_flow_mark_overwrite_saves_to_the_same_file_and_closing_then_does_not_ask()
+        public void Save_as_adds_the_flow_mark_overwrite_saves_to_the_same_file_and_closing_asks_only_about_unsaved_edits()
         {
             Ui.Reset(false);
             Ui.Run(() =>
@@ -66,6 +66,10 @@ namespace SF20.Tests
                 Assert.EndsWith(saved, d.Form.Text);
 
                 SetPara(d, 1, "0,0,0,255,8,0");
+                Ui.Answers.Enqueue(DialogResult.No);
+                d.Form.Close();
+                Assert.Equal("画面を閉じるとプログラムは消去されます。よろしいですか？", Ui.Messages.Last());
+                Assert.True(d.Form.Visible);
                 Ui.Click(d.Form, "上書き保存ToolStripMenuItem");
                 Assert.Contains("2,0,0,0,255,8,0", File.ReadAllLines(saved));
 
