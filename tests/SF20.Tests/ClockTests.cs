@@ -11,13 +11,6 @@ namespace SF20.Tests
     {
         private static string Label(FroDriver d, string name) { return Ui.Field<Label>(d.Form, name).Text; }
 
-        private static void SetPara(FroDriver d, int i, string para)
-        {
-            System.Array a = Ui.Field<System.Array>(d.Form, "Com_Info");
-            object o = a.GetValue(d.Routine, i);
-            Ui.SetField(o, "Para", para);
-            a.SetValue(o, d.Routine, i);
-        }
 
         private static FroDriver Connected()
         {
@@ -129,13 +122,13 @@ namespace SF20.Tests
                 FroDriver d = Connected();
                 int s = d.Drop(0, 50, 10), r = d.Drop(10, 50, 90), f = d.Drop(8, 50, 170), a = d.Drop(9, 50, 250),
                     t = d.Drop(6, 50, 330), l = d.Drop(9, 50, 410), b = d.Drop(7, 200, 250), e = d.Drop(1, 50, 490);
-                SetPara(d, f, "2,40,0,0,0,0");
-                SetPara(d, l, "1,0,0,0,0,0");
-                SetPara(d, b, "4,9,15,0,0,0");
+                d.SetPara(f, "2,40,0,0,0,0");
+                d.SetPara(l, "1,0,0,0,0,0");
+                d.SetPara(b, "4,9,15,0,0,0");
                 d.Join(s, r); d.Join(r, f); d.Join(f, a); d.Join(a, t); d.Join(t, l); d.Join(l, e); d.Join(f, b, true); d.Join(b, e);
                 d.ShowRoutine(1);
                 int[] sub = d.Chain(4, 12);
-                SetPara(d, sub[2], "4,3,0,0,0,0");
+                d.SetPara(sub[2], "4,3,0,0,0,0");
                 d.ShowRoutine(0);
                 List<string> sent = (List<string>)Ui.Call(d.Form, "Create_Share_List");
                 Ui.Click(d.Form, "プログラム転送ToolStripMenuItem");

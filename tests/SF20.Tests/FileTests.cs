@@ -17,13 +17,6 @@ namespace SF20.Tests
             return new List<string>(Ui.Field<List<string>>(d.Form, "Save_List"));
         }
 
-        private static void SetPara(FroDriver d, int i, string para)
-        {
-            Array a = Ui.Field<Array>(d.Form, "Com_Info");
-            object o = a.GetValue(d.Routine, i);
-            Ui.SetField(o, "Para", para);
-            a.SetValue(o, d.Routine, i);
-        }
 
         private static FroDriver NewEditor()
         {
@@ -65,7 +58,7 @@ namespace SF20.Tests
                 Assert.Equal("OK", File.ReadAllLines(saved)[0]);
                 Assert.EndsWith(saved, d.Form.Text);
 
-                SetPara(d, 1, "0,0,0,255,8,0");
+                d.SetPara(1, "0,0,0,255,8,0");
                 Ui.Answers.Enqueue(DialogResult.No);
                 d.Form.Close();
                 Assert.Equal("画面を閉じるとプログラムは消去されます。よろしいですか？", Ui.Messages.Last());
@@ -91,10 +84,10 @@ namespace SF20.Tests
                 int[] main = d.Chain(10, 8, 2);
                 d.Join(main[2], main[4], true);
                 MyConst.SubTitle[1] = "ひかり";
-                SetPara(d, main[1], "0,2,0,0,0,0");
+                d.SetPara(main[1], "0,2,0,0,0,0");
                 d.ShowRoutine(2);
                 d.Chain(3, 9, 9);
-                SetPara(d, 3, "1,0,0,0,0,0");
+                d.SetPara(3, "1,0,0,0,0,0");
                 d.ShowRoutine(0);
                 MyConst.reponame = "山田";
                 MyConst.repokanso = "たのしい";

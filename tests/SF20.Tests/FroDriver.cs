@@ -36,6 +36,15 @@ namespace SF20.Tests
             return new Point(Ui.Field<int>(o, "x"), Ui.Field<int>(o, "y"));
         }
 
+        /// <summary>Sets a block's parameters directly, as a finished edit would.</summary>
+        public void SetPara(int i, string para)
+        {
+            Array a = Ui.Field<Array>(Form, "Com_Info");
+            object o = a.GetValue(Routine, i);
+            Ui.SetField(o, "Para", para);
+            a.SetValue(o, Routine, i);
+        }
+
         public PictureBox Block(int i)
         {
             return (PictureBox)Form.Controls.Find("Drop_Image" + i, true).FirstOrDefault();

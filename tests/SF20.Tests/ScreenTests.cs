@@ -9,13 +9,6 @@ namespace SF20.Tests
 {
     public class ScreenTests
     {
-        private static void SetPara(FroDriver d, int i, string para)
-        {
-            Array a = Ui.Field<Array>(d.Form, "Com_Info");
-            object o = a.GetValue(d.Routine, i);
-            Ui.SetField(o, "Para", para);
-            a.SetValue(o, d.Routine, i);
-        }
 
         private static T Step<T>(FroDriver d, string item) where T : Form
         {
@@ -77,7 +70,7 @@ namespace SF20.Tests
                 Assert.Equal("アイコンステップで開くことが出来ません。", Ui.Messages.Last());
 
                 d.Join(s[1], s[1], true);
-                SetPara(d, s[1], "0,0,0,0,0,0");
+                d.SetPara(s[1], "0,0,0,0,0,0");
                 Ui.Answers.Enqueue(DialogResult.Yes);
                 Ui.Click(d.Form, "プログラム全削除ToolStripMenuItem");
                 d.Join(d.Drop(0, 50, 10), d.Drop(2, 50, 100));
@@ -87,7 +80,7 @@ namespace SF20.Tests
                 Ui.Answers.Enqueue(DialogResult.Yes);
                 Ui.Click(d.Form, "プログラム全削除ToolStripMenuItem");
                 s = d.Chain(2, 9, 7, 9);
-                SetPara(d, s[4], "1,0,0,0,0,0");
+                d.SetPara(s[4], "1,0,0,0,0,0");
                 DD dd = Step<DD>(d, "STEP1アイコンで表示ToolStripMenuItem");
                 Assert.False(d.Form.Visible);
                 Assert.Equal(2, dd.Step_Mode);
