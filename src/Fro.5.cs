@@ -1129,19 +1129,7 @@ namespace SF20
         {
             try
             {
-                if (Get_Com_Count() > 0)     //プログラムが存在する場合、保存されているかどうかのコメントを求める
-                {
-                    if (Undo_List.Count > 0)
-                    {
-                        // A last undo entry of "20=0" means nothing has changed since the last
-                        // save.
-                        if (Undo_List[Undo_List.Count - 1] != "20=0")
-                        {
-                            DialogResult CMess = MessageBox.Show("プログラムが保存されておりません。よろしいですか？", "確認", MessageBoxButtons.YesNo);
-                            if (CMess == DialogResult.No) { return; }
-                        }
-                    }
-                }
+                if (!Check_Unsaved()) { return; }   //プログラムが存在する場合、保存されているかどうかのコメントを求める
                 string File_name = "";
                 string Dname = ((ToolStripMenuItem)sender).Name;
                 // The menu item's Name picks the demo file. Any other item loads the default flow.

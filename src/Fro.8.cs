@@ -134,14 +134,8 @@ namespace SF20
         private void Routine_Combo_SelectedIndexChanged(object sender, EventArgs e)
         {
             if (Routine_Combo.SelectedIndex < 0) return;
-            Drop_Image_Dispose();
-            Dispose_Parameter();
-            Dispose_Combo();
-            Delete_Compornent_No = -1;
-            Click_No.Clear();
             Access_Routine = Routine_Combo.SelectedIndex;
-            Drop_Image_Create();
-            Re_Paint();
+            Redraw_Routine();
         }
 
         #endregion
@@ -257,11 +251,6 @@ namespace SF20
                 MessageBox.Show("ファイルの読み込みに失敗しました。", "エラー", MessageBoxButtons.OK);
                 return false;
             }
-            Drop_Image_Dispose();
-            Dispose_Parameter();
-            Dispose_Combo();
-            Delete_Compornent_No = -1;
-            Click_No.Clear();
             Com_Info = info;
             MyConst.reponen = repo[0];
             MyConst.repokumi = repo[1];
@@ -279,19 +268,17 @@ namespace SF20
             }
             else
             {
-                Access_Routine = 0;
-                Drop_Image_Create();
-                Re_Paint();
+                Redraw_Routine();
             }
             return true;
         }
 
-        // プログラムが保存されていなければ確認する。続けてよければ true
+        // プログラムが保存されていなければ確認する(最後の記録が "20=0" なら保存後に変更なし)。No なら false
         private bool Check_Unsaved()
         {
             if (Get_Com_Count() > 0 && Undo_List.Count > 0 && Undo_List[Undo_List.Count - 1] != "20=0")
             {
-                return MessageBox.Show("プログラムが保存されておりません。よろしいですか？", "確認", MessageBoxButtons.YesNo) == DialogResult.Yes;
+                return MessageBox.Show("プログラムが保存されておりません。よろしいですか？", "確認", MessageBoxButtons.YesNo) != DialogResult.No;
             }
             return true;
         }
@@ -509,19 +496,8 @@ namespace SF20
             {
                 MyConst.SubTitle[int.Parse(np[1]) - 1] = Para_Edit[2].Text;
             }
-            Zukei_Output(no);
-            if (name == "full_time")
-            {
-                Drop_Image[no].BackColor = (np[1] == "0" && np[2] == "0" && np[3] == "0") ? Color.FromArgb(128, 128, 128)
-                    : Color.FromArgb(int.Parse(np[1]), int.Parse(np[2]), int.Parse(np[3]));
-            }
-            else if (name == "full_conti")
-            {
-                Drop_Image[no].BackColor = np[0] == "1" ? Color.FromArgb(128, 128, 128) : MyFunction.Get_ColorName(np[1]);
-            }
-            Dispose_Parameter();
-            Dispose_Combo();
-            Delete_Compornent_No = -1;
+            // 命令の絵と色は Drop_Image_Create の規則で描き直す(同じサブルーチン名の命令も更新される)
+            Redraw_Routine();
         }
 
         #endregion
