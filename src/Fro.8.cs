@@ -228,20 +228,23 @@ namespace SF20
                 string[] lines = File.ReadAllLines(path, Encoding.Default);
                 int p = Array.FindIndex(lines, l => l.StartsWith("reponen="));
                 string[] keys = { "reponen=", "repokumi=", "repoban=", "reponame=", "repotitle=", "repokoso=", "reposiyou=", "repokuhu=", "repokanso=" };
-                if ((lines[0] != "OK" && lines[0] != "NG") || p < 1 || lines.Length < p + 15 + Max_Routine * Max_Command_No) throw new FormatException();
+                if ((lines[0] != "OK" && lines[0] != "NG") || p < 1) throw new FormatException();
+                // 各項目は次の項目(最後は ROUTINE)の行の前まで。複数行なら改行でつなぐ
                 for (int i = 0; i < 9; i++)
                 {
-                    if (!lines[p + i].StartsWith(keys[i])) throw new FormatException();
-                    repo[i] = lines[p + i].Substring(keys[i].Length);
+                    int q = Array.FindIndex(lines, p + 1, l => i < 8 ? l.StartsWith(keys[i + 1]) : l == "ROUTINE");
+                    if (!lines[p].StartsWith(keys[i]) || q < 0) throw new FormatException();
+                    repo[i] = string.Join(Environment.NewLine, lines, p, q - p).Substring(keys[i].Length);
+                    p = q;
                 }
-                if (lines[p + 9] != "ROUTINE" || lines[p + 10] != "SUB") throw new FormatException();
-                Array.Copy(lines, p + 11, sub, 0, 4);
+                if (lines[p + 1] != "SUB" || lines.Length < p + 6 + Max_Routine * Max_Command_No) throw new FormatException();
+                Array.Copy(lines, p + 2, sub, 0, 4);
                 for (int r = 0; r < Max_Routine; r++)
                 {
                     for (int i = 0; i < Max_Command_No; i++)
                     {
                         Command_Info ci;
-                        if (!Parse_Slot(lines[p + 15 + r * Max_Command_No + i], out ci)) throw new FormatException();
+                        if (!Parse_Slot(lines[p + 6 + r * Max_Command_No + i], out ci)) throw new FormatException();
                         if (ci.Command_Name != null) info[r, i] = ci;
                     }
                 }

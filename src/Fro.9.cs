@@ -270,7 +270,17 @@ namespace SF20
                 MyFunction.Report_Folder_Create();
                 string folder = MyFunction.Base_Folder_Name() + @"Report" + @"\";
                 string image = "flow" + Access_Routine.ToString() + ".png";
-                DropPanel.Image.Save((folder + @"Img" + @"\" + image).Replace('\\', Path.DirectorySeparatorChar), ImageFormat.Png);
+                // 矢印だけの DropPanel.Image に、表示中のアイコンを色ごと重ねて保存する
+                using (Bitmap picture = new Bitmap(DropPanel.Image))
+                using (Graphics graphics = Graphics.FromImage(picture))
+                {
+                    foreach (PictureBox box in Drop_Image.Where(b => b != null && !b.IsDisposed && b.Parent == DropPanel))
+                    {
+                        using (SolidBrush brush = new SolidBrush(box.BackColor)) graphics.FillRectangle(brush, box.Bounds);
+                        graphics.DrawImage(box.Image, box.Left, box.Top, box.Image.Width, box.Image.Height);
+                    }
+                    picture.Save((folder + @"Img" + @"\" + image).Replace('\\', Path.DirectorySeparatorChar), ImageFormat.Png);
+                }
                 string[] labels = { "年", "組", "番", "名前", "題名", "構想", "仕様", "工夫", "感想" };
                 string[] values = { MyConst.reponen, MyConst.repokumi, MyConst.repoban, MyConst.reponame, MyConst.repotitle,
                     MyConst.repokoso, MyConst.reposiyou, MyConst.repokuhu, MyConst.repokanso };
@@ -279,7 +289,7 @@ namespace SF20
                 html.AppendLine("<h1>" + Html_Text(MyConst.repotitle) + "</h1>\n<table border=\"1\">");
                 for (int i = 0; i < labels.Length; i++)
                 {
-                    html.AppendLine("<tr><th>" + labels[i] + "</th><td>" + Html_Text(values[i]).Replace("\r\n", "<br>") + "</td></tr>");
+                    html.AppendLine("<tr><th>" + labels[i] + "</th><td>" + Html_Text(values[i]).Replace("\r\n", "\n").Replace("\n", "<br>") + "</td></tr>");
                 }
                 html.AppendLine("</table>\n<p><img src=\"Img/" + image + "\" alt=\"フローチャート\"></p>\n</body>\n</html>");
                 string path = folder + "report.html";

@@ -89,6 +89,7 @@ namespace SF20
             this.kosoBox.Name = "kosoBox";
             this.kosoBox.Size = new System.Drawing.Size(360, 60);
             this.kosoBox.Multiline = true;
+            this.kosoBox.AcceptsReturn = true;
             this.kosoBox.ScrollBars = System.Windows.Forms.ScrollBars.Vertical;
             this.Controls.Add(this.kosoBoxLabel);
             this.Controls.Add(this.kosoBox);
@@ -100,6 +101,7 @@ namespace SF20
             this.siyouBox.Name = "siyouBox";
             this.siyouBox.Size = new System.Drawing.Size(360, 60);
             this.siyouBox.Multiline = true;
+            this.siyouBox.AcceptsReturn = true;
             this.siyouBox.ScrollBars = System.Windows.Forms.ScrollBars.Vertical;
             this.Controls.Add(this.siyouBoxLabel);
             this.Controls.Add(this.siyouBox);
@@ -111,6 +113,7 @@ namespace SF20
             this.kuhuBox.Name = "kuhuBox";
             this.kuhuBox.Size = new System.Drawing.Size(360, 60);
             this.kuhuBox.Multiline = true;
+            this.kuhuBox.AcceptsReturn = true;
             this.kuhuBox.ScrollBars = System.Windows.Forms.ScrollBars.Vertical;
             this.Controls.Add(this.kuhuBoxLabel);
             this.Controls.Add(this.kuhuBox);
@@ -122,6 +125,7 @@ namespace SF20
             this.kansoBox.Name = "kansoBox";
             this.kansoBox.Size = new System.Drawing.Size(360, 60);
             this.kansoBox.Multiline = true;
+            this.kansoBox.AcceptsReturn = true;
             this.kansoBox.ScrollBars = System.Windows.Forms.ScrollBars.Vertical;
             this.Controls.Add(this.kansoBoxLabel);
             this.Controls.Add(this.kansoBox);

@@ -9,7 +9,7 @@ namespace SF20.Tests
 {
     public class FileTests
     {
-        private static readonly string Folder = Path.Combine(Path.GetTempPath(), "sf20-files");
+        internal static readonly string Folder = Path.Combine(Path.GetTempPath(), "sf20-files");
 
         private static List<string> SaveLines(FroDriver d)
         {
@@ -18,14 +18,14 @@ namespace SF20.Tests
         }
 
 
-        private static FroDriver NewEditor()
+        internal static FroDriver NewEditor()
         {
             Directory.CreateDirectory(Folder);
             MyFunction.Temp_Folder_Create();
             return new FroDriver();
         }
 
-        private static void SaveAs(FroDriver d, string path)
+        internal static void SaveAs(FroDriver d, string path)
         {
             SaveFileDialog dialog = Ui.Field<SaveFileDialog>(d.Form, "saveFileDialog1");
             dialog.OverwritePrompt = false;
@@ -34,7 +34,7 @@ namespace SF20.Tests
             Ui.Click(d.Form, "名前を付けて保存ToolStripMenuItem");
         }
 
-        private static void Open(FroDriver d, string path)
+        internal static void Open(FroDriver d, string path)
         {
             Ui.FileDialog = Ui.Field<OpenFileDialog>(d.Form, "openFileDialog1");
             Ui.FileAnswer = path;
