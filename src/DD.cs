@@ -13,6 +13,7 @@ namespace SF20
     {
         public int Step_Mode = 0;
         public bool Change_Step = false;
+        protected ToolStripMenuItem STEP2フローチャートで表示ToolStripMenuItem;
         protected FlowLayoutPanel Command_Flow = new FlowLayoutPanel();
 
         public DD()
@@ -26,12 +27,15 @@ namespace SF20
             Command_Flow.AutoScroll = true;
             Command_Flow.BackColor = Color.FromArgb(230, 230, 250);
             Controls.Add(Command_Flow);
+            STEP2フローチャートで表示ToolStripMenuItem = Fro.Step2_Menu(this);
             Shown += DD_Shown;
             FormClosed += (s, e) => { if (MyConst.Change_Step == false) new Menu().Show(); };
         }
 
         private void DD_Shown(object sender, EventArgs e)
         {
+            // フローチャートへ戻る項目(とそれだけのメニューバー)は表示切替で開いたときだけ
+            STEP2フローチャートで表示ToolStripMenuItem.Visible = MainMenuStrip.Visible = Step_Mode == 2;
             // 表示切替時は一時保存したプログラムを表示する
             if (MyConst.Change_Step == true)
             {

@@ -286,6 +286,34 @@ namespace SF20
             return true;
         }
 
+        /// <summary>
+        /// DD・Word の「表示 → STEP2フローチャートで表示」を作る。STEP1/STEP3 への切替の逆で、
+        /// cache.sf20 のプログラムを Fro_Shown が読み込む。
+        /// </summary>
+        internal static ToolStripMenuItem Step2_Menu(Form form)
+        {
+            MenuStrip menuStrip1 = new MenuStrip();
+            menuStrip1.Name = "menuStrip1";
+            ToolStripMenuItem 表示ToolStripMenuItem = new ToolStripMenuItem("表示");
+            表示ToolStripMenuItem.Name = "表示ToolStripMenuItem";
+            ToolStripMenuItem item = new ToolStripMenuItem("STEP2フローチャートで表示");
+            item.Name = "STEP2フローチャートで表示ToolStripMenuItem";
+            item.Click += (s, e) =>
+            {
+                MyConst.Change_Step = true;
+                form.Close();
+                Fro fro = new Fro();
+                fro.StartPosition = FormStartPosition.CenterScreen;
+                fro.Step_Mode = 2;
+                fro.Show();
+            };
+            表示ToolStripMenuItem.DropDownItems.Add(item);
+            menuStrip1.Items.Add(表示ToolStripMenuItem);
+            form.Controls.Add(menuStrip1);
+            form.MainMenuStrip = menuStrip1;
+            return item;
+        }
+
         private void 保存ファイルの読み込みToolStripMenuItem_Click(object sender, EventArgs e)
         {
             if (!Check_Unsaved()) return;

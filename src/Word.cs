@@ -12,6 +12,7 @@ namespace SF20
     {
         public int Step_Mode = 0;
         public bool Change_Step = false;
+        protected ToolStripMenuItem STEP2フローチャートで表示ToolStripMenuItem;
         protected TextBox Program_Text = new TextBox();
 
         public Word()
@@ -24,12 +25,15 @@ namespace SF20
             Program_Text.ScrollBars = ScrollBars.Vertical;
             Program_Text.Dock = DockStyle.Fill;
             Controls.Add(Program_Text);
+            STEP2フローチャートで表示ToolStripMenuItem = Fro.Step2_Menu(this);
             Shown += Word_Shown;
             FormClosed += (s, e) => { if (MyConst.Change_Step == false) new Menu().Show(); };
         }
 
         private void Word_Shown(object sender, EventArgs e)
         {
+            // フローチャートへ戻る項目(とそれだけのメニューバー)は表示切替で開いたときだけ
+            STEP2フローチャートで表示ToolStripMenuItem.Visible = MainMenuStrip.Visible = Step_Mode == 2;
             // 表示切替時は一時保存したプログラムを表示する
             if (MyConst.Change_Step == true)
             {

@@ -11,7 +11,7 @@ namespace SF20.Tests
     {
         internal static readonly string Folder = Path.Combine(Path.GetTempPath(), "sf20-files");
 
-        private static List<string> SaveLines(FroDriver d)
+        internal static List<string> SaveLines(FroDriver d)
         {
             Ui.Call(d.Form, "Create_Save_List");
             return new List<string>(Ui.Field<List<string>>(d.Form, "Save_List"));

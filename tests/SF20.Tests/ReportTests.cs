@@ -92,6 +92,8 @@ namespace SF20.Tests
                 FileTests.Open(d, Path.Combine(FileTests.Folder, "report(フロー).sf20"));
                 Assert.Equal(typed, Report(d, values, false));
                 Assert.Equal(2, MyConst.repokoso.Split('\n').Length);
+                // the demo empties the report again for the other tests
+                Ui.Click(d.Form, "デモ１ToolStripMenuItem");
                 d.Close();
             });
         }

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -116,6 +117,62 @@ namespace SF20.Tests
                 d.Form.Dispose();
                 CloseAll();
                 MyConst.SubTitle = new[] { "", "", "", "" };
+            });
+        }
+
+        /// <summary>Chooses 表示 → STEP2フローチャートで表示 in a step screen and returns the flowchart it opens.</summary>
+        private static FroDriver Back(Form screen)
+        {
+            Assert.True(Ui.Field<ToolStripMenuItem>(screen, "STEP2フローチャートで表示ToolStripMenuItem").Available);
+            Ui.Click(screen, "STEP2フローチャートで表示ToolStripMenuItem");
+            Assert.True(screen.IsDisposed);
+            Fro fro = Application.OpenForms.OfType<Fro>().Single();
+            Ui.WaitFor(() => !MyConst.Change_Step);
+            return new FroDriver(fro);
+        }
+
+        [Fact]
+        public void Step1_and_step3_go_back_to_the_flowchart_with_the_program_and_the_course_screens_have_no_way_back()
+        {
+            Ui.Reset(false);
+            MyConst.OpenFormNo = "0";
+            Ui.Run(() =>
+            {
+                FroDriver d = FileTests.NewEditor();
+                Ui.Click(d.Form, "デモ２ToolStripMenuItem");
+                List<string> program = FileTests.SaveLines(d);
+                d = Back(Step<DD>(d, "STEP1アイコンで表示ToolStripMenuItem"));
+                Assert.Equal(program, FileTests.SaveLines(d));
+                Assert.Empty(Application.OpenForms.OfType<Menu>());
+                File.Delete(MyFunction.Base_Folder_Name() + "savefile.sf20");
+                Ui.Answers.Enqueue(DialogResult.Yes);
+                d.Form.Close();
+                Assert.Equal("画面を閉じるとプログラムは消去されます。よろしいですか？", Ui.Messages.Last());
+                Assert.Single(Application.OpenForms.OfType<Menu>().Where(m => m.Visible));
+                CloseAll();
+
+                MyConst.SubTitle = new[] { "ひかり", "", "", "" };
+                d = new FroDriver();
+                int[] s = d.Chain(8, 10);
+                d.Join(s[1], s[3], true);
+                d.ShowRoutine(1);
+                d.Chain(2);
+                d.ShowRoutine(0);
+                program = FileTests.SaveLines(d);
+                d = Back(Step<Word>(d, "STEP3文字で表示ToolStripMenuItem"));
+                Assert.Equal(program, FileTests.SaveLines(d));
+                Assert.Contains("SUBSTART,1", program);
+                d.Close();
+                MyConst.SubTitle = new[] { "", "", "", "" };
+
+                // opened from the course menu, with Step_Mode 0
+                foreach (Form screen in new Form[] { new DD(), new Word() })
+                {
+                    screen.Show();
+                    Assert.True(Ui.WaitFor(() => !Ui.Field<ToolStripMenuItem>(screen, "STEP2フローチャートで表示ToolStripMenuItem").Available));
+                    screen.Close();
+                }
+                CloseAll();
             });
         }
 
