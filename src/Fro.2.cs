@@ -20,9 +20,6 @@ namespace SF20 {
 					// and never the drawn figure.
 					Zukei_Output( u );
 
-					// Keeps the new icon above anything already on the panel at the same spot.
-					Drop_Image[u].BringToFront();
-
     				Control[] control;
 				    if( Com_Info[Access_Routine,u].Command_Name == "full_time" ) {
 					    string[] spl = Com_Info[Access_Routine,u].Para.Split(',');
@@ -63,6 +60,8 @@ namespace SF20 {
 					control = this.Controls.Find( "DropPanel", true );
 					if( control.Length>0 ) {
 						((PictureBox)(control[0])).Controls.Add( Drop_Image[u] );
+						// Keeps the new icon above anything already on the panel at the same spot.
+						Drop_Image[u].BringToFront();
 					}
 				}
 		    }

@@ -897,10 +897,12 @@ namespace SF20
                         Command_Panel.Controls.Add(minute_Combo);
 
 
-                        // For kinds 5 and 6 this test is always false, so the stored fields 1 and
-                        // 2 are always read as the hour and minute.
-                        if (MyFunction.CutData(Com_Info[Access_Routine, No].Para, 1, ',') != "4"
+                        if ((MyFunction.CutData(Com_Info[Access_Routine, No].Para, 1, ',') != "4"
                           && Command_Kind_Combo.SelectedIndex == 4)
+                           || (MyFunction.CutData(Com_Info[Access_Routine, No].Para, 1, ',') != "5"
+                          && Command_Kind_Combo.SelectedIndex == 5)
+                           || (MyFunction.CutData(Com_Info[Access_Routine, No].Para, 1, ',') != "6"
+                          && Command_Kind_Combo.SelectedIndex == 6))
                         {
 
                             hour_Combo.SelectedIndex = 12;

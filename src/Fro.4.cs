@@ -124,7 +124,10 @@ namespace SF20
             image.Dispose();
             // Start and end blocks show only their icon, with no caption.
             if (!(this.Com_Info[this.Access_Routine, cNo].Command_Name != "start") || !(this.Com_Info[this.Access_Routine, cNo].Command_Name != "end"))
+            {
+                graphics.Dispose();
                 return;
+            }
             StringFormat format = new StringFormat();
             format.Alignment = StringAlignment.Center;
             format.LineAlignment = StringAlignment.Center;
@@ -140,6 +143,8 @@ namespace SF20
             // caption wraps inside the block.
             string str = com_Detail.Replace("  ", "\r\n");
             graphics.DrawString(str, this.objFont, Brushes.Black, (RectangleF)layoutRectangle, format);
+            graphics.Dispose();
+            format.Dispose();
         }
 
         /// <summary>

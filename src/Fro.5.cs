@@ -123,10 +123,9 @@ namespace SF20
                         swifstr += Reptmp;
                     }
 
-                    // Replace changes every occurrence of Reptmp. The "-" prefix keeps "x,0,1"
-                    // from also matching inside "x,0,12", but the trailing number is not
-                    // delimited.
-                    tmpstr = tmpstr.Replace(Reptmp, swifstr);
+                    // Replace changes every occurrence of Reptmp. The "-" on both sides keeps
+                    // "x,0,1" from also matching inside "x,0,12".
+                    tmpstr = (tmpstr + "-").Replace(Reptmp + "-", swifstr + "-").TrimEnd('-');
                 }
                 else
                 {
@@ -224,8 +223,9 @@ namespace SF20
                             }
                             // The branch text replaces the merge point together with the endif
                             // markers collected before it, and the merge block is added back after
-                            // them.
-                            tmpstr = tmpstr.Replace(Reptmp, swifstr);
+                            // them. The "-" added after both keeps a longer block number from
+                            // matching.
+                            tmpstr = (tmpstr + "-").Replace(Reptmp + "-", swifstr + "-").TrimEnd('-');
                             break;
                         }
                         else
@@ -480,7 +480,7 @@ namespace SF20
         }
         /// <summary>
         /// Sends the compiled program one byte per HID transfer, 70 ms apart, with the controls
-        /// disabled while it runs. Any exception is swallowed and the controls then stay disabled.
+        /// disabled while it runs. An exception gives them back and says the clock is not connected.
         /// </summary>
         private void プログラム転送ToolStripMenuItem_Click(object sender, EventArgs e)
         {
@@ -553,7 +553,16 @@ namespace SF20
                 Playbtn.Enabled = true;
             }
             catch
-            { }
+            {
+                SendPanel.Visible = false;
+                progressBar1.Visible = false;
+                timer1.Enabled = true;
+                プログラム転送ToolStripMenuItem.Enabled = true;
+                プログラム実行ToolStripMenuItem.Enabled = true;
+                SendBtn.Enabled = true;
+                Playbtn.Enabled = true;
+                MessageBox.Show(ModelName + "が接続されておりません。", "エラー", MessageBoxButtons.OK);
+            }
         }
 
         /// <summary>
@@ -733,21 +742,25 @@ namespace SF20
         }
         /// <summary>
         /// Checks routine 0 first and then each routine reached through routine blocks;
-        /// Program_Check appends to SubRoutineList while this loop drains it. Codes with no message
-        /// here (-5, -6) are returned as they are. An empty result means there were no routines to
-        /// check.
+        /// Program_Check appends to SubRoutineList while this loop drains it; a routine already
+        /// checked is skipped, so routines that call each other are checked once. Codes with no
+        /// message here (-5) are returned as they are. An empty result means there were no routines
+        /// to check.
         /// </summary>
         private string Get_Error_St()
         {
             SubRoutineList.Clear(); SubRoutineList.Add("0"); string Error_str = "";
+            List<string> checkedList = new List<string>();
             while (SubRoutineList.Count > 0)
             {
+                if (checkedList.Contains(SubRoutineList[0])) { SubRoutineList.RemoveAt(0); continue; }
+                checkedList.Add(SubRoutineList[0]);
                 Error_str = Program_Check(int.Parse(SubRoutineList[0]));
 
                 if (Error_str == "-1") { return ("プログラムがきちんと結ばれておりません。プログラムを確認して下さい。"); }
                 if (Error_str == "-2") { return ("プログラム開始命令がありません。プログラムを確認して下さい。"); }
                 if (Error_str == "-3") { return ("繰り返し命令の位置関係が間違っております。プログラムを確認して下さい。"); }
-                if (Error_str == "-4") { return ("変数x,yを使った条件分岐命令は事前に変数に代入する命令が必要です。プログラムを確認して下さい。"); }
+                if (Error_str == "-6") { return ("変数x,yを使った条件分岐命令は事前に変数に代入する命令が必要です。プログラムを確認して下さい。"); }
                 SubRoutineList.RemoveAt(0);
             }
 
@@ -867,6 +880,13 @@ namespace SF20
             catch
             {
                 Jikko_Flag = false;
+                Playpanel.Visible = false;
+                timer1.Enabled = true;
+                プログラム転送ToolStripMenuItem.Enabled = true;
+                プログラム実行ToolStripMenuItem.Enabled = true;
+                SendBtn.Enabled = true;
+                Playbtn.Enabled = true;
+                MessageBox.Show(ModelName + "が接続されておりません。", "エラー", MessageBoxButtons.OK);
             }
         }
 
@@ -1011,7 +1031,7 @@ namespace SF20
         /// The saved file is laid out as "OK"/"NG", the report fields, the routine markers and the
         /// four sub titles. After them come one line per slot, written as
         /// "no-name-x-y-before-next-next2-para", with empty slots as "0--0-0----". When valid, a
-        /// "SEND" section follows with the compiled bytes, without 240 and 250.
+        /// "SEND" section follows with the compiled bytes, without the framing 240 and 250.
         /// </summary>
         private void Create_Save_List()
         {
@@ -1065,11 +1085,9 @@ namespace SF20
                 Save_List.Add("SEND");
                 List<string> Js = new List<string>();
                 Js = Create_Data_List();
-                foreach (string PP in Js)
-                {
-                    // The frame bytes are dropped, so the stored list holds only the program body.
-                    if ((PP == "240") || (PP == "250")) { ; } else {Save_List.Add(PP);}
-                }
+                // The frame bytes, first and last, are dropped, so the stored list holds only the
+                // program body, whose own values may be 240 or 250.
+                for (int k = 1; k < Js.Count - 1; k++) { Save_List.Add(Js[k]); }
             }
         }
 

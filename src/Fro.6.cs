@@ -30,8 +30,8 @@ namespace SF20
             /*まずは、もらったデータから命令語に該当する部分のみを切り出す。16進数をだけに絞る*/
             foreach (string item in ListMemory1)
             {
-                // Spaces are stripped only for the E6 comparison. The item stored in ListMemory2
-                // keeps its spaces, and Convert.ToUInt32 later parses it as it stands.
+                // Spaces are stripped before the E6 comparison, and the item is stored without
+                // them for Convert.ToUInt32 to parse.
                 string item1 = item.Replace(" ", "");
 
                 if (!(start_flag))
@@ -49,7 +49,7 @@ namespace SF20
                     {
                         break;
                     }
-                    ListMemory2.Add(item);
+                    ListMemory2.Add(item1);
                     length_count++;
                 }
             }
@@ -162,21 +162,20 @@ namespace SF20
                         // This test is only reached when List is empty, so pending branches of the
                         // current routine are always handled before the walk moves on to another
                         // routine.
-                        if (RoutineList.Count == 0)
+                        if (RoutineList.Count == routine_no)
                         {
                             break;
                         }
                         // A new routine restarts at image 0, column x=50 and y=10. RoutineList
-                        // holds start addresses in the order they were first called, so routine_no
-                        // n+1 is the n-th routine queued.
-                        SetNo = int.Parse(RoutineList[0]);
+                        // holds start addresses in the order they were first called and keeps
+                        // them, so routine_no n+1 is RoutineList[n] and every call keeps its number.
+                        SetNo = int.Parse(RoutineList[routine_no]);
                         routine_no++;
                         Image_No = 0;
                         Befor_No = "0";
                         x = 50;
                         y = 10;
                         Loop_flag = true;
-                        RoutineList.RemoveAt(0);
                     }
                     else
                     {
@@ -489,16 +488,15 @@ namespace SF20
                     {
                         if (List.Count == 0)
                         {
-                            if (RoutineList.Count == 0)
+                            if (RoutineList.Count == routine_no)
                             {
                                 break;
                             }
-                            SetNo = int.Parse(RoutineList[0]);
+                            SetNo = int.Parse(RoutineList[routine_no]);
                             routine_no++;
                             Befor_No = "0";
                             x = 50;
                             y = 10;
-                            RoutineList.RemoveAt(0);
                         }
                         else
                         {
@@ -838,7 +836,10 @@ namespace SF20
                     }
 
                 }
-                catch { }
+                catch
+                {
+                    MessageBox.Show("エラーが発生しました。" + Environment.NewLine + "ソフトを再起動するか再度インストールして下さい。", "警告", MessageBoxButtons.OK);
+                }
             }
         }
 

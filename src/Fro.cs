@@ -442,6 +442,7 @@ namespace SF20
                                 Thread.Sleep(50);
 
                             }
+                            NowPen.Dispose();
 
                             //サブルーチンコールかどうか判定
                             if (AddressNo != "0" && Com_Info[Access_Routine, int.Parse(subComNo)].Command_Name == "routine")
@@ -771,7 +772,6 @@ namespace SF20
                 Drop_Image[Access_Image_No].BackColor = Color.White;
                 // The icon shows the dragged bitmap. AutoSize sizes the box to that image.
                 Drop_Image[Access_Image_No].Image = (Image)(Bitmap)e.Data.GetData(DataFormats.Bitmap, false);
-                Drop_Image[Access_Image_No].BringToFront();
                 Drop_Image[Access_Image_No].ContextMenuStrip = contextMenuStrip1;
 
                 //デリゲード初期設定
@@ -793,6 +793,7 @@ namespace SF20
                 if (cbBtns.Length > 0)
                 {
                     ((PictureBox)cbBtns[0]).Controls.Add(Drop_Image[Access_Image_No]);
+                    Drop_Image[Access_Image_No].BringToFront();
                 }
 
                 // 命令に応じて未入力の必須パラメータがある場合Command_Kindに応じて入力用フォームを立ち上げる

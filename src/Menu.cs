@@ -232,6 +232,7 @@ namespace SF20
                 MessageBox.Show("当ソフトは必要なファイルがないため起動できません。" +
                     Environment.NewLine + "実行ファイルのみコピーしている場合はフォルダごとコピーして下さい。", "エラー");
                 Application.Exit();
+                return;
             }
 
             MyFunction.Temp_Folder_Create();

@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.Drawing;
 using System.Linq;
+using System.Threading.Tasks;
 using System.Windows.Forms;
 using AuroraClock;
 using Xunit;
@@ -76,7 +77,7 @@ namespace SF20.Tests
                 FroDriver d = Connected();
                 int[] main = d.Chain(10, 2);
                 d.ShowRoutine(1);
-                d.Chain(3);
+                int[] sub = d.Chain(3);
                 d.ShowRoutine(0);
                 List<string> data = (List<string>)Ui.Call(d.Form, "Create_Data_List");
                 Ui.Click(d.Form, "プログラム転送ToolStripMenuItem");
@@ -87,6 +88,37 @@ namespace SF20.Tests
                 Assert.True(Ui.Field<ToolStripMenuItem>(d.Form, "プログラム実行ToolStripMenuItem").Enabled);
 
                 Assert.Equal(new HashSet<int> { main[1], main[2], main[3] }, Run(d));
+
+                // The clock stops answering: the run gives the controls back and says so.
+                Ui.Call(Ui.Clock, "Disconnect");
+                Ui.Click(d.Form, "プログラム実行ToolStripMenuItem");
+                Assert.Equal("オーロラクロック3が接続されておりません。", Ui.Messages.Single());
+                Assert.False(Ui.Field<Panel>(d.Form, "Playpanel").Visible);
+                Assert.True(Ui.Field<ToolStripMenuItem>(d.Form, "プログラム転送ToolStripMenuItem").Enabled);
+
+                // A subroutine that calls itself is checked once, and the program is sent.
+                Ui.Devices.Unplug(Ui.Clock);
+                Assert.True(Ui.WaitFor(() => Label(d, "label1") == "接続されていません"));
+                Ui.Clock = new ClockDevice();
+                Ui.Devices.Plug(Ui.Clock);
+                Assert.True(Ui.WaitFor(() => Label(d, "label1") == "接続中"));
+                d.ShowRoutine(1);
+                d.DropOn(10, sub[1]);
+                d.ShowRoutine(0);
+                Task<object> check = Task.Run(() => Ui.Call(d.Form, "Get_Error_St"));
+                Assert.True(check.Wait(5000), "the check did not end");
+                Assert.Equal("0", check.Result);
+                Ui.Click(d.Form, "プログラム転送ToolStripMenuItem");
+                Assert.Equal(((List<string>)Ui.Call(d.Form, "Create_Data_List")).Select(byte.Parse), Ui.Clock.Program);
+
+                // The clock is pulled out while the program goes over.
+                ClockDevice pulled = Ui.Clock;
+                Ui.Messages.Clear();
+                using (new System.Threading.Timer(_ => Ui.Devices.Unplug(pulled), null, 300, System.Threading.Timeout.Infinite))
+                    Ui.Click(d.Form, "プログラム転送ToolStripMenuItem");
+                Assert.Equal("オーロラクロック3が接続されておりません。", Ui.Messages.Single());
+                Assert.False(Ui.Field<Panel>(d.Form, "SendPanel").Visible);
+                Assert.True(Ui.Field<ToolStripMenuItem>(d.Form, "プログラム転送ToolStripMenuItem").Enabled);
                 d.Close();
             });
         }
@@ -127,8 +159,12 @@ namespace SF20.Tests
                 d.SetPara(b, "4,9,15,0,0,0");
                 d.Join(s, r); d.Join(r, f); d.Join(f, a); d.Join(a, t); d.Join(t, l); d.Join(l, e); d.Join(f, b, true); d.Join(b, e);
                 d.ShowRoutine(1);
-                int[] sub = d.Chain(4, 12);
+                int[] sub = d.Chain(4, 12, 2);
                 d.SetPara(sub[2], "4,3,0,0,0,0");
+                d.DropOn(10, sub[3]);
+                d.SetPara(sub[3], "0,2,0,0,0,0");
+                d.ShowRoutine(2);
+                d.Chain(5);
                 d.ShowRoutine(0);
                 List<string> sent = (List<string>)Ui.Call(d.Form, "Create_Share_List");
                 Ui.Click(d.Form, "プログラム転送ToolStripMenuItem");

@@ -199,6 +199,17 @@ namespace SF20.Tests
                     else Assert.Equal(2, shown.Count);
                 }
                 Assert.Contains("SUBSTART,1", Ui.Call(d.Form, "Create_Share_List") as List<string>);
+
+                // An if's second exit rejoins block 1 while block 10, with the same name, is on the path.
+                Ui.Answers.Enqueue(DialogResult.Yes);
+                Ui.Click(d.Form, "プログラム全削除ToolStripMenuItem");
+                int s = d.Drop(0, 50, 10), a = d.Drop(2, 50, 250), q = d.Drop(8, 50, 90);
+                for (int i = 0; i < 7; i++) d.Drop(7, 500, 10 + 60 * i);
+                int b = d.Drop(2, 50, 170), e = d.Drop(1, 50, 330);
+                Assert.Equal(new[] { 1, 10 }, new[] { a, b });
+                d.Join(s, q); d.Join(q, b); d.Join(q, a, true); d.Join(b, a); d.Join(a, e);
+                Assert.Equal(new[] { "START", "8,0,0,0,0,0,0", "2,0,255,0,0,4,0", "else,sw,", "endif,sw,", "2,0,255,0,0,4,0", "END" },
+                    Ui.Call(d.Form, "Create_Share_List") as List<string>);
                 d.Close();
             });
         }

@@ -82,6 +82,13 @@ namespace SF20.Tests
                 Ui.Click(d.Form, "プログラム全削除ToolStripMenuItem");
                 s = d.Chain(2, 9, 7, 9);
                 d.SetPara(s[4], "1,0,0,0,0,0");
+                string cache = MyFunction.Base_Folder_Name() + "cache.sf20";
+                File.Delete(cache);
+                Directory.CreateDirectory(cache);
+                Assert.Null(Step<DD>(d, "STEP1アイコンで表示ToolStripMenuItem"));
+                Directory.Delete(cache);
+                Assert.StartsWith("エラーが発生しました。", Ui.Messages.Last());
+                Assert.True(d.Form.Visible);
                 DD dd = Step<DD>(d, "STEP1アイコンで表示ToolStripMenuItem");
                 Assert.False(d.Form.Visible);
                 Assert.Equal(2, dd.Step_Mode);
