@@ -1,4 +1,3 @@
-using HidSharp;
 using System;
 using System.Collections.Generic;
 using System.Drawing;
@@ -23,70 +22,70 @@ namespace SF20
             // empty, and setting any index but -1 on an empty box throws.
             if (this.Com_Info[this.Access_Routine, No].Command_Name == "full_time")
             {
-                this.Command_Kind_Combo.Items.Add((object)"フルカラーLED点灯");
-                this.Command_Kind_Combo.Items.Add((object)"フェードイン");
-                this.Command_Kind_Combo.Items.Add((object)"フェードアウト");
+                this.Command_Kind_Combo.Items.Add("フルカラーLED点灯");
+                this.Command_Kind_Combo.Items.Add("フェードイン");
+                this.Command_Kind_Combo.Items.Add("フェードアウト");
             }
             else if (this.Com_Info[this.Access_Routine, No].Command_Name == "full_conti")
             {
-                this.Command_Kind_Combo.Items.Add((object)"フルカラーLED点灯(連続)");
-                this.Command_Kind_Combo.Items.Add((object)"フルカラーLED消灯");
+                this.Command_Kind_Combo.Items.Add("フルカラーLED点灯(連続)");
+                this.Command_Kind_Combo.Items.Add("フルカラーLED消灯");
             }
             else if (this.Com_Info[this.Access_Routine, No].Command_Name == "light_led")
             {
-                this.Command_Kind_Combo.Items.Add((object)"バックライト点灯");
-                this.Command_Kind_Combo.Items.Add((object)"バックライト点灯(連続)");
-                this.Command_Kind_Combo.Items.Add((object)"バックライト消灯");
+                this.Command_Kind_Combo.Items.Add("バックライト点灯");
+                this.Command_Kind_Combo.Items.Add("バックライト点灯(連続)");
+                this.Command_Kind_Combo.Items.Add("バックライト消灯");
             }
             else if (this.Com_Info[this.Access_Routine, No].Command_Name == "sound")
             {
-                this.Command_Kind_Combo.Items.Add((object)"確認音１を鳴らす");
-                this.Command_Kind_Combo.Items.Add((object)"確認音２を鳴らす");
-                this.Command_Kind_Combo.Items.Add((object)"確認音３を鳴らす");
-                this.Command_Kind_Combo.Items.Add((object)"音プログラム再生");
-                this.Command_Kind_Combo.Items.Add((object)"目覚まし時計を設定");
+                this.Command_Kind_Combo.Items.Add("確認音１を鳴らす");
+                this.Command_Kind_Combo.Items.Add("確認音２を鳴らす");
+                this.Command_Kind_Combo.Items.Add("確認音３を鳴らす");
+                this.Command_Kind_Combo.Items.Add("音プログラム再生");
+                this.Command_Kind_Combo.Items.Add("目覚まし時計を設定");
             }
             else if (this.Com_Info[this.Access_Routine, No].Command_Name == "timer")
             {
-                this.Command_Kind_Combo.Items.Add((object)"動作停止(時間)");
-                this.Command_Kind_Combo.Items.Add((object)"動作停止(時間or音センサ)");
-                this.Command_Kind_Combo.Items.Add((object)"動作停止(時間orSWセンサ)");
-                this.Command_Kind_Combo.Items.Add((object)"動作停止(時間or明るくなる)");
-                this.Command_Kind_Combo.Items.Add((object)"動作停止(時間or暗くなる)");
+                this.Command_Kind_Combo.Items.Add("動作停止(時間)");
+                this.Command_Kind_Combo.Items.Add("動作停止(時間or音センサ)");
+                this.Command_Kind_Combo.Items.Add("動作停止(時間orSWセンサ)");
+                this.Command_Kind_Combo.Items.Add("動作停止(時間or明るくなる)");
+                this.Command_Kind_Combo.Items.Add("動作停止(時間or暗くなる)");
             }
             else if (this.Com_Info[this.Access_Routine, No].Command_Name == "wait")
             {
-                this.Command_Kind_Combo.Items.Add((object)"音入力があるまで停止");
-                this.Command_Kind_Combo.Items.Add((object)"SWが押されるまで停止");
-                this.Command_Kind_Combo.Items.Add((object)"明るくなるまで停止");
-                this.Command_Kind_Combo.Items.Add((object)"暗くなるまで停止");
-                this.Command_Kind_Combo.Items.Add((object)"設定時刻になるまで停止");
-                this.Command_Kind_Combo.Items.Add((object)"信号入力があるまで停止");
-                this.Command_Kind_Combo.Items.Add((object)"アラーム時刻になるまで停止");
+                this.Command_Kind_Combo.Items.Add("音入力があるまで停止");
+                this.Command_Kind_Combo.Items.Add("SWが押されるまで停止");
+                this.Command_Kind_Combo.Items.Add("明るくなるまで停止");
+                this.Command_Kind_Combo.Items.Add("暗くなるまで停止");
+                this.Command_Kind_Combo.Items.Add("設定時刻になるまで停止");
+                this.Command_Kind_Combo.Items.Add("信号入力があるまで停止");
+                this.Command_Kind_Combo.Items.Add("アラーム時刻になるまで停止");
             }
             else if (this.Com_Info[this.Access_Routine, No].Command_Name == "if")
             {
-                this.Command_Kind_Combo.Items.Add((object)"SWがONなら");
-                this.Command_Kind_Combo.Items.Add((object)"SWがOFFなら");
-                this.Command_Kind_Combo.Items.Add((object)"設定値より明るければ");
-                this.Command_Kind_Combo.Items.Add((object)"設定値より暗ければ");
+                this.Command_Kind_Combo.Items.Add("SWがONなら");
+                this.Command_Kind_Combo.Items.Add("SWがOFFなら");
+                this.Command_Kind_Combo.Items.Add("設定値より明るければ");
+                this.Command_Kind_Combo.Items.Add("設定値より暗ければ");
             }
             else if (this.Com_Info[this.Access_Routine, No].Command_Name == "loop")
             {
-                this.Command_Kind_Combo.Items.Add((object)"繰り返し開始");
-                this.Command_Kind_Combo.Items.Add((object)"繰り返し終了");
+                this.Command_Kind_Combo.Items.Add("繰り返し開始");
+                this.Command_Kind_Combo.Items.Add("繰り返し終了");
             }
             else if (this.Com_Info[this.Access_Routine, No].Command_Name == "routine")
-                this.Command_Kind_Combo.Items.Add((object)"サブルーチン");
+                this.Command_Kind_Combo.Items.Add("サブルーチン");
             else if (this.Com_Info[this.Access_Routine, No].Command_Name == "output")
             {
-                this.Command_Kind_Combo.Items.Add((object)"信号出力");
-                this.Command_Kind_Combo.Items.Add((object)"DCモータ ON(時間)");
-                this.Command_Kind_Combo.Items.Add((object)"DCモータ ON(連続)");
-                this.Command_Kind_Combo.Items.Add((object)"DCモータ OFF");
-                this.Command_Kind_Combo.Items.Add((object)"豆球 点灯(時間)");
-                this.Command_Kind_Combo.Items.Add((object)"豆球 点灯(連続)");
-                this.Command_Kind_Combo.Items.Add((object)"豆球 消灯");
+                this.Command_Kind_Combo.Items.Add("信号出力");
+                this.Command_Kind_Combo.Items.Add("DCモータ ON(時間)");
+                this.Command_Kind_Combo.Items.Add("DCモータ ON(連続)");
+                this.Command_Kind_Combo.Items.Add("DCモータ OFF");
+                this.Command_Kind_Combo.Items.Add("豆球 点灯(時間)");
+                this.Command_Kind_Combo.Items.Add("豆球 点灯(連続)");
+                this.Command_Kind_Combo.Items.Add("豆球 消灯");
             }
             // The selected index is the first comma field of Para, so the order of items added
             // above must match the numbering Com_Detail uses for that field; a field beyond the
@@ -95,7 +94,7 @@ namespace SF20
             // The handler is attached only after SelectedIndex is set, so filling the box does not
             // rebuild the parameter controls.
             this.Command_Kind_Combo.SelectedIndexChanged += new EventHandler(this.Command_Kind_Combo_Changed);
-            this.Command_Panel.Controls.Add((Control)this.Command_Kind_Combo);
+            this.Command_Panel.Controls.Add(this.Command_Kind_Combo);
             this.OK_Button = new Button();
             this.OK_Button.Size = new Size(141, 23);
             this.OK_Button.Location = new Point(9, 649);
@@ -103,9 +102,9 @@ namespace SF20
             this.OK_Button.Name = "OK_Button";
             this.OK_Button.BackColor = SystemColors.Control;
             // Making OK the form's AcceptButton lets Enter confirm the block's settings.
-            this.AcceptButton = (IButtonControl)this.OK_Button;
+            this.AcceptButton = this.OK_Button;
             this.OK_Button.Click += new EventHandler(this.OK_Button_Click);
-            this.Command_Panel.Controls.Add((Control)this.OK_Button);
+            this.Command_Panel.Controls.Add(this.OK_Button);
         }
 
         /// <summary>
@@ -115,7 +114,7 @@ namespace SF20
         private void Zukei_Output(int cNo)
         {
             Bitmap bitmap = new Bitmap(this.graphic_width, this.graphic_height);
-            this.Drop_Image[cNo].Image = (Image)bitmap;
+            this.Drop_Image[cNo].Image = bitmap;
             Graphics graphics = Graphics.FromImage(this.Drop_Image[cNo].Image);
             // The icon file is loaded and disposed right after drawing, so the file is not held
             // open.
@@ -123,7 +122,7 @@ namespace SF20
             graphics.DrawImage(image, 0, 0, image.Width, image.Height);
             image.Dispose();
             // Start and end blocks show only their icon, with no caption.
-            if (!(this.Com_Info[this.Access_Routine, cNo].Command_Name != "start") || !(this.Com_Info[this.Access_Routine, cNo].Command_Name != "end"))
+            if (this.Com_Info[this.Access_Routine, cNo].Command_Name == "start" || this.Com_Info[this.Access_Routine, cNo].Command_Name == "end")
             {
                 graphics.Dispose();
                 return;
@@ -141,8 +140,7 @@ namespace SF20
             Rectangle layoutRectangle = new Rectangle(0, 0, this.graphic_width, this.graphic_height);
             // Com_Detail separates caption parts with two spaces; these become line breaks so the
             // caption wraps inside the block.
-            string str = com_Detail.Replace("  ", "\r\n");
-            graphics.DrawString(str, this.objFont, Brushes.Black, (RectangleF)layoutRectangle, format);
+            graphics.DrawString(com_Detail.Replace("  ", "\r\n"), this.objFont, Brushes.Black, layoutRectangle, format);
             graphics.Dispose();
             format.Dispose();
         }
@@ -153,88 +151,88 @@ namespace SF20
         /// </summary>
         internal static string Com_Detail(string comname, string para)
         {
-            string[] strArray = para.Split(',');
+            string[] spl = para.Split(',');
             if (comname == "full_time")
             {
-                if (strArray[0] == "0")
-                    return "ﾌﾙｶﾗｰLED  " + ((double)(int.Parse(strArray[4]) * 1) / 4.0).ToString() + "秒";
-                return strArray[0] == "1" ? "ﾌﾙｶﾗｰLED  ﾌｪｰﾄﾞｲﾝ" : "ﾌﾙｶﾗｰLED  ﾌｪｰﾄﾞｱｳﾄ";
+                if (spl[0] == "0")
+                    return "ﾌﾙｶﾗｰLED  " + (int.Parse(spl[4]) / 4.0).ToString() + "秒";
+                return spl[0] == "1" ? "ﾌﾙｶﾗｰLED  ﾌｪｰﾄﾞｲﾝ" : "ﾌﾙｶﾗｰLED  ﾌｪｰﾄﾞｱｳﾄ";
             }
             if (comname == "full_conti")
-                return strArray[0] == "0" ? "ﾌﾙｶﾗｰLED  点灯(連続)" : "ﾌﾙｶﾗｰLED  消灯";
+                return spl[0] == "0" ? "ﾌﾙｶﾗｰLED  点灯(連続)" : "ﾌﾙｶﾗｰLED  消灯";
             if (comname == "light_led")
             {
-                if (strArray[0] == "0")
-                    return "バックライト点灯  " + ((double)(int.Parse(strArray[2]) * 1) / 4.0).ToString() + "秒";
-                return strArray[0] == "1" ? "ﾊﾞｯｸﾗｲﾄ点灯  (連続)" : "ﾊﾞｯｸﾗｲﾄ消灯";
+                if (spl[0] == "0")
+                    return "バックライト点灯  " + (int.Parse(spl[2]) / 4.0).ToString() + "秒";
+                return spl[0] == "1" ? "ﾊﾞｯｸﾗｲﾄ点灯  (連続)" : "ﾊﾞｯｸﾗｲﾄ消灯";
             }
             if (comname == "sound")
             {
-                if (strArray[0] == "0")
+                if (spl[0] == "0")
                     return "確認音１";
-                if (strArray[0] == "1")
+                if (spl[0] == "1")
                     return "確認音２";
-                if (strArray[0] == "2")
+                if (spl[0] == "2")
                     return "確認音３";
                 // Every kind not tested above falls to the last caption, so kind 4 and any
                 // unexpected value show the alarm setting.
-                return strArray[0] == "3" ? "音プログラム再生" : "目覚まし時計を設定";
+                return spl[0] == "3" ? "音プログラム再生" : "目覚まし時計を設定";
             }
             if (comname == "timer")
             {
-                if (strArray[0] == "0")
-                    return "動作停止  " + strArray[1] + "秒";
-                if (strArray[0] == "1")
-                    return "動作停止  " + strArray[1] + "秒 or 音センサ";
-                if (strArray[0] == "2")
-                    return "動作停止  " + strArray[1] + "秒 or SWセンサ";
-                return strArray[0] == "3" ? "動作停止  " + strArray[1] + "秒 or 明るさ " + strArray[2] : "動作停止  " + strArray[1] + "秒 or 暗さ " + strArray[2];
+                if (spl[0] == "0")
+                    return "動作停止  " + spl[1] + "秒";
+                if (spl[0] == "1")
+                    return "動作停止  " + spl[1] + "秒 or 音センサ";
+                if (spl[0] == "2")
+                    return "動作停止  " + spl[1] + "秒 or SWセンサ";
+                return spl[0] == "3" ? "動作停止  " + spl[1] + "秒 or 明るさ " + spl[2] : "動作停止  " + spl[1] + "秒 or 暗さ " + spl[2];
             }
             if (comname == "wait")
             {
-                if (strArray[0] == "0")
+                if (spl[0] == "0")
                     return "音入力があるまで停止";
-                if (strArray[0] == "1")
+                if (spl[0] == "1")
                     return "SWが押されるまで停止";
-                if (strArray[0] == "2")
-                    return "明るくなるまで停止 " + strArray[1];
-                if (strArray[0] == "3")
-                    return "暗くなるまで停止 " + strArray[1];
-                if (strArray[0] == "4")
-                    return strArray[1] + "時" + strArray[2] + "分になるまで停止";
-                return strArray[0] == "5" ? "信号入力待ち" : "アラーム時刻になるまで停止";
+                if (spl[0] == "2")
+                    return "明るくなるまで停止 " + spl[1];
+                if (spl[0] == "3")
+                    return "暗くなるまで停止 " + spl[1];
+                if (spl[0] == "4")
+                    return spl[1] + "時" + spl[2] + "分になるまで停止";
+                return spl[0] == "5" ? "信号入力待ち" : "アラーム時刻になるまで停止";
             }
             if (comname == "if")
             {
-                if (strArray[0] == "0")
+                if (spl[0] == "0")
                     return "SW=ON？";
-                if (strArray[0] == "1")
+                if (spl[0] == "1")
                     return "SW=OFF？";
-                if (strArray[0] == "2")
-                    return "明るさ > " + strArray[1];
-                if (strArray[0] == "3")
-                    return "明るさ < " + strArray[1];
+                if (spl[0] == "2")
+                    return "明るさ > " + spl[1];
+                if (spl[0] == "3")
+                    return "明るさ < " + spl[1];
                 // Kind 4 asks whether the time is before the given hour and minute; every other
                 // remaining kind asks whether it is after.
-                return strArray[0] == "4" ? strArray[1] + "時" + strArray[2] + "分より前？" : strArray[1] + "時" + strArray[2] + "分より後？";
+                return spl[0] == "4" ? spl[1] + "時" + spl[2] + "分より前？" : spl[1] + "時" + spl[2] + "分より後？";
             }
             if (comname == "loop")
-                return strArray[0] == "0" ? "繰り返し " + strArray[1] + "回" : "繰返終了位置";
+                return spl[0] == "0" ? "繰り返し " + spl[1] + "回" : "繰返終了位置";
             if (comname == "routine")
-                return "サブルーチン " + strArray[1];
+                return "サブルーチン " + spl[1];
             if (comname == "output")
             {
-                if (strArray[0] == "0")
+                if (spl[0] == "0")
                     return "信号出力";
-                if (strArray[0] == "1")
-                    return "DCモータ " + strArray[1] + "秒";
-                if (strArray[0] == "2")
+                if (spl[0] == "1")
+                    return "DCモータ " + spl[1] + "秒";
+                if (spl[0] == "2")
                     return "DCモータ 連続ON";
-                if (strArray[0] == "3")
+                if (spl[0] == "3")
                     return "DCモータ OFF";
-                if (strArray[0] == "4")
-                    return "豆球 " + strArray[1] + "秒";
-                if (strArray[0] == "5")
+                if (spl[0] == "4")
+                    return "豆球 " + spl[1] + "秒";
+                if (spl[0] == "5")
                     return "豆球 連続点灯";
                 // Any output kind not tested above, 6 included, shows the lamp-off caption.
                 return "豆球 消灯";
@@ -250,12 +248,12 @@ namespace SF20
         private string Change_Image(int R_NO, int AC_NO)
         {
             string comNm = this.Com_Info[R_NO, AC_NO].Command_Name;
-            string str = Application.StartupPath + "\\Img\\Icon\\Fro\\ZU\\Color\\";
+            string folder = Application.StartupPath + "\\Img\\Icon\\Fro\\ZU\\Color\\";
             if (comNm == "start")
-                return str + "start.gif";
+                return folder + "start.gif";
             if (comNm == "end")
-                return str + "end.gif";
-            return !(comNm == "loop") ? str + comNm + ".gif" : (MyFunction.CutData(this.Com_Info[R_NO, AC_NO].Para, 1, ',') == "0" ? str + "loop.gif" : str + "endloop.gif");
+                return folder + "end.gif";
+            return comNm != "loop" ? folder + comNm + ".gif" : (MyFunction.CutData(this.Com_Info[R_NO, AC_NO].Para, 1, ',') == "0" ? folder + "loop.gif" : folder + "endloop.gif");
         }
 
         /// <summary>
@@ -264,7 +262,7 @@ namespace SF20
         /// </summary>
         private int Get_Image_No(int RNo)
         {
-            for (int index = 1; index < 60; ++index)
+            for (int index = 1; index < Max_Command_No; ++index)
             {
                 if (string.IsNullOrEmpty(this.Com_Info[RNo, index].Command_Name))
                     return index;
@@ -324,20 +322,20 @@ namespace SF20
                 this.Click_No.Add(this.Access_Image_No.ToString());
             }
             int x = this.Com_Info[this.Access_Routine, this.Access_Image_No].x;
-            int num = this.Com_Info[this.Access_Routine, this.Access_Image_No].y;
+            int y = this.Com_Info[this.Access_Routine, this.Access_Image_No].y;
             // A 30-pixel-wide area at the middle of the bottom edge starts the main connection
             // line; elsewhere on the block a press starts a drag.
-            if (x + e.X > x + (int)Math.Floor(this.graphic_width / 2 + 0.5) - 15 && x + e.X < x + (int)Math.Floor(this.graphic_width / 2 + 0.5) + 15)
+            if (x + e.X > x + this.graphic_width / 2 - 15 && x + e.X < x + this.graphic_width / 2 + 15)
             {
-                if (num + e.Y > num + this.graphic_height - 20 && num + e.Y < num + this.graphic_height)
+                if (y + e.Y > y + this.graphic_height - 20 && y + e.Y < y + this.graphic_height)
                 {
                     // An end block has no successor, so pressing its bottom connector does
                     // nothing.
-                    if (!(this.Com_Info[this.Access_Routine, this.Access_Image_No].Command_Name != "end"))
+                    if (this.Com_Info[this.Access_Routine, this.Access_Image_No].Command_Name == "end")
                         return;
                     this.isLineStart = true;
                     this.startX = x + e.X;
-                    this.startY = num + e.Y;
+                    this.startY = y + e.Y;
                 }
                 else
                 {
@@ -350,13 +348,13 @@ namespace SF20
             {
                 // A 30-pixel-high area at the middle of the right edge starts the second branch
                 // line, which only an if block has.
-                if (num + e.Y > num + (int)Math.Floor(this.graphic_height / 2 + 0.5) - 15 && num + e.Y < num + (int)Math.Floor(this.graphic_height / 2 + 0.5) + 15)
+                if (y + e.Y > y + this.graphic_height / 2 - 15 && y + e.Y < y + this.graphic_height / 2 + 15)
                 {
-                    if (!(this.Com_Info[this.Access_Routine, this.Access_Image_No].Command_Name == "if"))
+                    if (this.Com_Info[this.Access_Routine, this.Access_Image_No].Command_Name != "if")
                         return;
                     this.isLineStart2 = true;
                     this.startX = x + e.X;
-                    this.startY = num + e.Y;
+                    this.startY = y + e.Y;
                 }
                 else
                 {
@@ -408,8 +406,8 @@ namespace SF20
         /// </summary>
         private void Drop_ImageMouseUp(object sender, MouseEventArgs e)
         {
-            string str1 = "";
-            string str2 = "";
+            string entry = "";
+            string entries = "";
             if (this.isDraggable)
             {
                 this.isDraggable = false;
@@ -418,12 +416,12 @@ namespace SF20
                     // Undo entries store each block as
                     // No-name-x-y-Before_No-Next_No-Next_No2-Para, with blocks joined by "/"; the
                     // code before "=" marks the action.
-                    str1 = this.Com_Info[this.Access_Routine, int.Parse(index)].No.ToString() + "-" + this.Com_Info[this.Access_Routine, int.Parse(index)].Command_Name + "-" + this.Com_Info[this.Access_Routine, int.Parse(index)].x.ToString() + "-" + this.Com_Info[this.Access_Routine, int.Parse(index)].y.ToString() + "-" + this.Com_Info[this.Access_Routine, int.Parse(index)].Before_No + "-" + this.Com_Info[this.Access_Routine, int.Parse(index)].Next_No + "-" + this.Com_Info[this.Access_Routine, int.Parse(index)].Next_No2 + "-" + this.Com_Info[this.Access_Routine, int.Parse(index)].Para;
-                    str2 = str2 == "" ? str1 : str2 + "/" + str1;
+                    entry = this.Com_Info[this.Access_Routine, int.Parse(index)].No.ToString() + "-" + this.Com_Info[this.Access_Routine, int.Parse(index)].Command_Name + "-" + this.Com_Info[this.Access_Routine, int.Parse(index)].x.ToString() + "-" + this.Com_Info[this.Access_Routine, int.Parse(index)].y.ToString() + "-" + this.Com_Info[this.Access_Routine, int.Parse(index)].Before_No + "-" + this.Com_Info[this.Access_Routine, int.Parse(index)].Next_No + "-" + this.Com_Info[this.Access_Routine, int.Parse(index)].Next_No2 + "-" + this.Com_Info[this.Access_Routine, int.Parse(index)].Para;
+                    entries = entries == "" ? entry : entries + "/" + entry;
                 }
                 // The snapshot is taken before x and y are updated, so undo restores the old
                 // positions.
-                this.Undo_List.Add("9=" + str2);
+                this.Undo_List.Add("9=" + entries);
                 this.UndoList_Adjust();
                 foreach (string index in this.Click_No)
                 {
@@ -442,23 +440,23 @@ namespace SF20
                 if (!this.isLineEnd)
                     return;
                 this.isLineEnd = false;
-                string str3 = "";
+                string before_List = "";
                 // The link goes to the first block whose area contains the release point; a start
                 // block cannot be a target and stops the search.
-                for (int index1 = 0; index1 < 60; ++index1)
+                for (int target = 0; target < Max_Command_No; ++target)
                 {
-                    if (!string.IsNullOrEmpty(this.Com_Info[this.Access_Routine, index1].Command_Name))
+                    if (!string.IsNullOrEmpty(this.Com_Info[this.Access_Routine, target].Command_Name))
                     {
-                        if (this.endX > this.Com_Info[this.Access_Routine, index1].x && this.endX < this.Com_Info[this.Access_Routine, index1].x + this.graphic_width && this.endY > this.Com_Info[this.Access_Routine, index1].y && this.endY < this.Com_Info[this.Access_Routine, index1].y + this.graphic_height)
+                        if (this.endX > this.Com_Info[this.Access_Routine, target].x && this.endX < this.Com_Info[this.Access_Routine, target].x + this.graphic_width && this.endY > this.Com_Info[this.Access_Routine, target].y && this.endY < this.Com_Info[this.Access_Routine, target].y + this.graphic_height)
                         {
-                            if (this.Com_Info[this.Access_Routine, index1].Command_Name != "start")
+                            if (this.Com_Info[this.Access_Routine, target].Command_Name != "start")
                             {
-                                foreach (string index2 in this.Click_No)
+                                foreach (string index in this.Click_No)
                                 {
-                                    str1 = this.Com_Info[this.Access_Routine, int.Parse(index2)].No.ToString() + "-" + this.Com_Info[this.Access_Routine, int.Parse(index2)].Command_Name + "-" + this.Com_Info[this.Access_Routine, int.Parse(index2)].x.ToString() + "-" + this.Com_Info[this.Access_Routine, int.Parse(index2)].y.ToString() + "-" + this.Com_Info[this.Access_Routine, int.Parse(index2)].Before_No + "-" + this.Com_Info[this.Access_Routine, int.Parse(index2)].Next_No + "-" + this.Com_Info[this.Access_Routine, int.Parse(index2)].Next_No2 + "-" + this.Com_Info[this.Access_Routine, int.Parse(index2)].Para;
-                                    str2 = str2 == "" ? str1 : str2 + "/" + str1;
+                                    entry = this.Com_Info[this.Access_Routine, int.Parse(index)].No.ToString() + "-" + this.Com_Info[this.Access_Routine, int.Parse(index)].Command_Name + "-" + this.Com_Info[this.Access_Routine, int.Parse(index)].x.ToString() + "-" + this.Com_Info[this.Access_Routine, int.Parse(index)].y.ToString() + "-" + this.Com_Info[this.Access_Routine, int.Parse(index)].Before_No + "-" + this.Com_Info[this.Access_Routine, int.Parse(index)].Next_No + "-" + this.Com_Info[this.Access_Routine, int.Parse(index)].Next_No2 + "-" + this.Com_Info[this.Access_Routine, int.Parse(index)].Para;
+                                    entries = entries == "" ? entry : entries + "/" + entry;
                                 }
-                                this.Undo_List.Add("4=" + str2);
+                                this.Undo_List.Add("4=" + entries);
                                 this.UndoList_Adjust();
                                 // Before relinking, this block is removed from its old successor's
                                 // comma-separated Before_No list so that list holds only real
@@ -466,28 +464,28 @@ namespace SF20
                                 if (!string.IsNullOrEmpty(this.Com_Info[this.Access_Routine, this.Access_Image_No].Next_No))
                                 {
                                     string next_No = this.Com_Info[this.Access_Routine, this.Access_Image_No].Next_No;
-                                    string[] strArray = this.Com_Info[this.Access_Routine, int.Parse(next_No)].Before_No.Split(',');
-                                    foreach (string str4 in strArray)
+                                    string[] spl = this.Com_Info[this.Access_Routine, int.Parse(next_No)].Before_No.Split(',');
+                                    foreach (string before in spl)
                                     {
-                                        if (str4 != this.Access_Image_No.ToString())
+                                        if (before != this.Access_Image_No.ToString())
                                         {
-                                            if (!string.IsNullOrEmpty(str3))
-                                                str3 += ",";
-                                            str3 += str4;
+                                            if (!string.IsNullOrEmpty(before_List))
+                                                before_List += ",";
+                                            before_List += before;
                                         }
                                     }
-                                    this.Com_Info[this.Access_Routine, int.Parse(next_No)].Before_No = str3;
+                                    this.Com_Info[this.Access_Routine, int.Parse(next_No)].Before_No = before_List;
                                 }
-                                this.Com_Info[this.Access_Routine, this.Access_Image_No].Next_No = index1.ToString();
-                                if (!string.IsNullOrEmpty(this.Com_Info[this.Access_Routine, index1].Before_No))
+                                this.Com_Info[this.Access_Routine, this.Access_Image_No].Next_No = target.ToString();
+                                if (!string.IsNullOrEmpty(this.Com_Info[this.Access_Routine, target].Before_No))
                                 {
                                     // Check_Before_No prevents the same predecessor being listed
                                     // twice.
-                                    if (!this.Check_Before_No(this.Com_Info[this.Access_Routine, index1].Before_No, this.Access_Image_No.ToString()))
-                                        this.Com_Info[this.Access_Routine, index1].Before_No = this.Com_Info[this.Access_Routine, index1].Before_No + "," + this.Access_Image_No.ToString();
+                                    if (!this.Check_Before_No(this.Com_Info[this.Access_Routine, target].Before_No, this.Access_Image_No.ToString()))
+                                        this.Com_Info[this.Access_Routine, target].Before_No = this.Com_Info[this.Access_Routine, target].Before_No + "," + this.Access_Image_No.ToString();
                                 }
                                 else
-                                    this.Com_Info[this.Access_Routine, index1].Before_No = this.Access_Image_No.ToString();
+                                    this.Com_Info[this.Access_Routine, target].Before_No = this.Access_Image_No.ToString();
                                 break;
                             }
                             break;
@@ -501,40 +499,40 @@ namespace SF20
                 if (!this.isLineEnd)
                     return;
                 this.isLineEnd = false;
-                string str3 = "";
-                for (int index1 = 0; index1 < 60; ++index1)
+                string before_List = "";
+                for (int target = 0; target < Max_Command_No; ++target)
                 {
-                    if (!string.IsNullOrEmpty(this.Com_Info[this.Access_Routine, index1].Command_Name))
+                    if (!string.IsNullOrEmpty(this.Com_Info[this.Access_Routine, target].Command_Name))
                     {
-                        if (this.endX > this.Com_Info[this.Access_Routine, index1].x && this.endX < this.Com_Info[this.Access_Routine, index1].x + this.graphic_width && this.endY > this.Com_Info[this.Access_Routine, index1].y && this.endY < this.Com_Info[this.Access_Routine, index1].y + this.graphic_height)
+                        if (this.endX > this.Com_Info[this.Access_Routine, target].x && this.endX < this.Com_Info[this.Access_Routine, target].x + this.graphic_width && this.endY > this.Com_Info[this.Access_Routine, target].y && this.endY < this.Com_Info[this.Access_Routine, target].y + this.graphic_height)
                         {
-                            if (this.Com_Info[this.Access_Routine, index1].Command_Name != "start")
+                            if (this.Com_Info[this.Access_Routine, target].Command_Name != "start")
                             {
                                 // Same relinking as above but for Next_No2, the second branch of
                                 // an if block; no undo entry is recorded for this branch.
                                 if (!string.IsNullOrEmpty(this.Com_Info[this.Access_Routine, this.Access_Image_No].Next_No2))
                                 {
                                     string next_No = this.Com_Info[this.Access_Routine, this.Access_Image_No].Next_No2;
-                                    string[] strArray = this.Com_Info[this.Access_Routine, int.Parse(next_No)].Before_No.Split(',');
-                                    foreach (string str4 in strArray)
+                                    string[] spl = this.Com_Info[this.Access_Routine, int.Parse(next_No)].Before_No.Split(',');
+                                    foreach (string before in spl)
                                     {
-                                        if (str4 != this.Access_Image_No.ToString())
+                                        if (before != this.Access_Image_No.ToString())
                                         {
-                                            if (!string.IsNullOrEmpty(str3))
-                                                str3 += ",";
-                                            str3 += str4;
+                                            if (!string.IsNullOrEmpty(before_List))
+                                                before_List += ",";
+                                            before_List += before;
                                         }
                                     }
-                                    this.Com_Info[this.Access_Routine, int.Parse(next_No)].Before_No = str3;
+                                    this.Com_Info[this.Access_Routine, int.Parse(next_No)].Before_No = before_List;
                                 }
-                                this.Com_Info[this.Access_Routine, this.Access_Image_No].Next_No2 = index1.ToString();
-                                if (!string.IsNullOrEmpty(this.Com_Info[this.Access_Routine, index1].Before_No))
+                                this.Com_Info[this.Access_Routine, this.Access_Image_No].Next_No2 = target.ToString();
+                                if (!string.IsNullOrEmpty(this.Com_Info[this.Access_Routine, target].Before_No))
                                 {
-                                    if (!this.Check_Before_No(this.Com_Info[this.Access_Routine, index1].Before_No, this.Access_Image_No.ToString()))
-                                        this.Com_Info[this.Access_Routine, index1].Before_No = this.Com_Info[this.Access_Routine, index1].Before_No + "," + this.Access_Image_No.ToString();
+                                    if (!this.Check_Before_No(this.Com_Info[this.Access_Routine, target].Before_No, this.Access_Image_No.ToString()))
+                                        this.Com_Info[this.Access_Routine, target].Before_No = this.Com_Info[this.Access_Routine, target].Before_No + "," + this.Access_Image_No.ToString();
                                 }
                                 else
-                                    this.Com_Info[this.Access_Routine, index1].Before_No = this.Access_Image_No.ToString();
+                                    this.Com_Info[this.Access_Routine, target].Before_No = this.Access_Image_No.ToString();
                                 break;
                             }
                             break;
@@ -580,18 +578,18 @@ namespace SF20
             string comName = Get_ComName(this.Drag_No);
             // A block that stops being an if loses its second branch link.
             if (this.Com_Info[this.Access_Routine, this.Access_Image_No].Command_Name == "if" && comName != "if")
-                this.Com_Info[this.Access_Routine, this.Access_Image_No].Next_No2 = (string)null;
+                this.Com_Info[this.Access_Routine, this.Access_Image_No].Next_No2 = null;
             this.Com_Info[this.Access_Routine, this.Access_Image_No].Command_Name = comName;
 
             if (this.Drag_No != "0" && this.Drag_No != "1")
             {
-                Fro_Para fromPara = new Fro_Para();
-                fromPara.Drop_Mode = int.Parse(this.Drag_No);
-                int value = this.panel1.VerticalScroll.Value;
+                Fro_Para froPara = new Fro_Para();
+                froPara.Drop_Mode = int.Parse(this.Drag_No);
+                int vPosition = this.panel1.VerticalScroll.Value;
                 // The parameter window is placed near the cursor, shifted so it stays inside
                 // panel1.
-                fromPara.Left = this.Left + this.Get_Fro_Para_x(this.panel1.Width, this.PointToClient(Cursor.Position).X, fromPara.Width, value);
-                fromPara.Top = this.Top + this.Get_Fro_Para_y(this.panel1.Height, this.PointToClient(Cursor.Position).Y, fromPara.Height, value);
+                froPara.Left = this.Left + this.Get_Fro_Para_x(this.panel1.Width, this.PointToClient(Cursor.Position).X, froPara.Width, vPosition);
+                froPara.Top = this.Top + this.Get_Fro_Para_y(this.panel1.Height, this.PointToClient(Cursor.Position).Y, froPara.Height, vPosition);
                 this.Com_Info[this.Access_Routine, this.Access_Image_No].Para = this.Get_DropPara(this.Drag_No);
                 this.Zukei_Output(this.Access_Image_No);
             }
@@ -606,28 +604,28 @@ namespace SF20
             // grey when all are 0; full_conti is grey when turned off, otherwise its named colour.
             if (this.Drag_No == "2" || this.Drag_No == "3")
             {
-                Control[] controlArray = this.Controls.Find("Drop_Image" + this.Access_Image_No.ToString(), true);
-                if (controlArray.Length != 0)
+                Control[] control = this.Controls.Find("Drop_Image" + this.Access_Image_No.ToString(), true);
+                if (control.Length != 0)
                 {
-                    string[] strArray = this.Com_Info[this.Access_Routine, this.Access_Image_No].Para.Split(',');
+                    string[] spl = this.Com_Info[this.Access_Routine, this.Access_Image_No].Para.Split(',');
                     if (this.Drag_No == "2")
                     {
-                        if (strArray[1] == "0" && strArray[2] == "0" && strArray[3] == "0")
+                        if (spl[1] == "0" && spl[2] == "0" && spl[3] == "0")
                         {
-                            ((PictureBox)controlArray[0]).BackColor = Color.FromArgb(128, 128, 128);
+                            control[0].BackColor = Color.FromArgb(128, 128, 128);
                         }
                         else
                         {
-                            ((PictureBox)controlArray[0]).BackColor = Color.FromArgb(int.Parse(strArray[1]), int.Parse(strArray[2]), int.Parse(strArray[3]));
+                            control[0].BackColor = Color.FromArgb(int.Parse(spl[1]), int.Parse(spl[2]), int.Parse(spl[3]));
                         }
                     }
-                    else if (strArray[0] == "1")
+                    else if (spl[0] == "1")
                     {
-                        ((PictureBox)controlArray[0]).BackColor = Color.FromArgb(128, 128, 128);
+                        control[0].BackColor = Color.FromArgb(128, 128, 128);
                     }
                     else
                     {
-                        ((PictureBox)controlArray[0]).BackColor = MyFunction.Get_ColorName(strArray[1]);
+                        control[0].BackColor = MyFunction.Get_ColorName(spl[1]);
                     }
                 }
             }
@@ -690,10 +688,10 @@ namespace SF20
         {
             this.Dispose_Parameter();
             this.Create_Parameter(this.Access_Image_No);
-            Control[] controlArray = this.Controls.Find("Color_Combo", true);
-            if (controlArray.Length == 0)
+            Control[] control = this.Controls.Find("Color_Combo", true);
+            if (control.Length == 0)
                 return;
-            ((ComboBox)controlArray[0]).SelectedIndex = -1;
+            ((ComboBox)control[0]).SelectedIndex = -1;
         }
     }
 }
