@@ -1,9 +1,6 @@
 using System;
 using System.Drawing;
-using System.Threading;
 using System.Windows.Forms;
-using System.IO.Ports;
-using HidSharp;
 
 namespace SF20
 {
@@ -53,7 +50,7 @@ namespace SF20
                     Para_Label[i].Name = "Para_Label" + i.ToString();
                     Para_Label[i].BackColor = Color.White;
                     Para_Label[i].Visible = true;
-                    Para_Label[i].Size = new System.Drawing.Size(Max_Command_No, 12);
+                    Para_Label[i].Size = new System.Drawing.Size(60, 12);
                     Para_Label[i].Text = MES[i];
                     // Indexes 0 to 2 are the colour rows spaced 45 pixels apart, and index 3 is
                     // the time row placed at a fixed height below them.
@@ -319,7 +316,7 @@ namespace SF20
                 Command_Panel.Controls.Add(Color_Panel);
 
                 Para_Label[0] = new System.Windows.Forms.Label();
-                Para_Label[0].Size = new System.Drawing.Size(Max_Command_No, 12);
+                Para_Label[0].Size = new System.Drawing.Size(60, 12);
                 Para_Label[0].Location = new Point(80, 535);
                 Para_Label[0].Name = "Para_Label0";
                 Para_Label[0].BackColor = Color.White;
@@ -337,7 +334,7 @@ namespace SF20
                 if (Command_Kind_Combo.SelectedIndex == 1 || Command_Kind_Combo.SelectedIndex == 2) { return; }
                 //Timer LED 点灯
                 Para_Label[0] = new System.Windows.Forms.Label();
-                Para_Label[0].Size = new System.Drawing.Size(Max_Command_No, 12);
+                Para_Label[0].Size = new System.Drawing.Size(60, 12);
                 Para_Label[0].Location = new Point(3, 438);
                 Para_Label[0].Name = "Para_Label0";
                 Para_Label[0].BackColor = Color.White;
@@ -437,7 +434,7 @@ namespace SF20
 
                     //表示ラベル
                     Para_Label[i] = new System.Windows.Forms.Label();
-                    Para_Label[i].Size = new System.Drawing.Size(Max_Command_No, 12);
+                    Para_Label[i].Size = new System.Drawing.Size(60, 12);
                     Para_Label[i].Location = new Point(3, 438 + i * 45);
                     Para_Label[i].Name = "Para_Label" + i.ToString();
                     Para_Label[i].BackColor = Color.White;
@@ -608,7 +605,7 @@ namespace SF20
                     && Command_Kind_Combo.SelectedIndex != 4) { return; }
 
                 Para_Label[0] = new System.Windows.Forms.Label();
-                Para_Label[0].Size = new System.Drawing.Size(Max_Command_No, 12);
+                Para_Label[0].Size = new System.Drawing.Size(60, 12);
                 Para_Label[0].Location = new Point(3, 438);
                 Para_Label[0].Name = "Para_Label0";
                 Para_Label[0].BackColor = Color.White;
@@ -729,9 +726,8 @@ namespace SF20
                     minute_Combo.Size = new System.Drawing.Size(35, 20);
                     minute_Combo.Location = new Point(98, 435);
                     minute_Combo.Name = "minute_Combo";
-                    // The number of minute entries follows Max_Command_No, and a stored minute has
-                    // to be below it, or setting SelectedIndex throws.
-                    for (int i = 0; i < Max_Command_No; i++)
+                    // A stored minute has to be below 60, or setting SelectedIndex throws.
+                    for (int i = 0; i < 60; i++)
                     {
                         minute_Combo.Items.Add(i.ToString());
                     }
@@ -774,7 +770,7 @@ namespace SF20
                          || Command_Kind_Combo.SelectedIndex == 6)
                 {
                     Para_Label[0] = new System.Windows.Forms.Label();
-                    Para_Label[0].Size = new System.Drawing.Size(Max_Command_No, 12);
+                    Para_Label[0].Size = new System.Drawing.Size(60, 12);
                     Para_Label[0].Location = new Point(3, 438);
                     Para_Label[0].Name = "Para_Label0";
                     Para_Label[0].BackColor = Color.White;
@@ -888,7 +884,7 @@ namespace SF20
                         minute_Combo.Size = new System.Drawing.Size(35, 20);
                         minute_Combo.Location = new Point(98, 435);
                         minute_Combo.Name = "minute_Combo";
-                        for (int i = 0; i < Max_Command_No; i++)
+                        for (int i = 0; i < 60; i++)
                         {
                             minute_Combo.Items.Add(i.ToString());
                         }
@@ -930,7 +926,7 @@ namespace SF20
                 if (Command_Kind_Combo.SelectedIndex == 1 || Command_Kind_Combo.SelectedIndex == 4)
                 {
                     Para_Label[0] = new System.Windows.Forms.Label();
-                    Para_Label[0].Size = new System.Drawing.Size(Max_Command_No, 12);
+                    Para_Label[0].Size = new System.Drawing.Size(60, 12);
                     Para_Label[0].Location = new Point(3, 438);
                     Para_Label[0].Name = "Para_Label0";
                     Para_Label[0].BackColor = Color.White;
@@ -1011,7 +1007,7 @@ namespace SF20
                 if (Com_Info[Access_Routine, No].Command_Name == "loop" && Command_Kind_Combo.SelectedIndex == 1) { return; }
 
                 Para_Label[0] = new System.Windows.Forms.Label();
-                Para_Label[0].Size = new System.Drawing.Size(Max_Command_No, 12);
+                Para_Label[0].Size = new System.Drawing.Size(60, 12);
                 Para_Label[0].Location = new Point(3, 438);
                 Para_Label[0].Name = "Para_Label0";
                 Para_Label[0].BackColor = Color.White;
@@ -1126,7 +1122,7 @@ namespace SF20
                 if (Com_Info[Access_Routine, No].Command_Name == "routine")
                 {
                     Para_Label[2] = new System.Windows.Forms.Label();
-                    Para_Label[2].Size = new System.Drawing.Size(Max_Command_No, 12);
+                    Para_Label[2].Size = new System.Drawing.Size(60, 12);
                     Para_Label[2].Location = new Point(3, 528);
                     Para_Label[2].Name = "Para_Label2";
                     Para_Label[2].BackColor = Color.White;
