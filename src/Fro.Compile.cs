@@ -4,7 +4,6 @@ using System.Text;
 using System.IO;
 using System.Windows.Forms;
 using System.Threading;
-using HidSharp;
 
 namespace SF20
 {
@@ -211,8 +210,7 @@ namespace SF20
                                     break;
                                 }
                             }
-                            string Reptmp = string.Empty;
-                            Reptmp = Repstr2 + Com_Info[rNo, swifno1].Command_Name + "," + rNo.ToString() + "," + Com_Info[rNo, dNo].Next_No;
+                            string Reptmp = Repstr2 + Com_Info[rNo, swifno1].Command_Name + "," + rNo.ToString() + "," + Com_Info[rNo, dNo].Next_No;
                             if (Reptmp.StartsWith("-"))
                             {
                                 swifstr = "-" + swifstr + Reptmp;
@@ -497,17 +495,15 @@ namespace SF20
                     return;
                 }
                 
-                // 120 is the program size limit used here, counted by Get_Total_Byte_Count.
-                if (Get_Total_Byte_Count() > 120)         //命令数チェック
+                if (Get_Total_Byte_Count() > MyConst.MAX_Total_Byte_Count)         //命令数チェック
                 {
                     MessageBox.Show("命令数が最大数を超えている為転送できません。(メモリ数オーバー)", "エラー", MessageBoxButtons.OK);
                     return;
                 }
                 
-                List<string> Js = new List<string>();
                 // Create_Data_List also rewrites textBox2, and parseText reads the bytes back from
                 // that text.
-                Js = Create_Data_List();               //データリストを作る
+                List<string> Js = Create_Data_List();               //データリストを作る
                 if (Js.Count == 0) { return; }              //ゼロの場合はエラー
 
                 byte[] bData = parseText();
@@ -523,7 +519,7 @@ namespace SF20
                 Thread.Sleep(100);
                 SendPanel.Left = (int)Math.Floor((this.Width - SendPanel.Width) / 2d + 0.5) - panel1.Left;
                 SendPanel.Top = (int)Math.Floor((this.Height - SendPanel.Height) / 2d + 0.5) - panel1.Top;
-                SendPanel.Visible = true; ;
+                SendPanel.Visible = true;
                 progressBar1.Visible = true;
                 this.Update();
                 // The bar maximum is the line count minus 3, which can be below the number of
@@ -580,13 +576,13 @@ namespace SF20
                 {
                     if (data1[i] != "")
                     {
-                        int num;
+                        int value;
                         if (data1[i].StartsWith("0x"))
-                            num = Convert.ToInt32(data1[i], 16);
+                            value = Convert.ToInt32(data1[i], 16);
                         else
-                            num = Convert.ToInt32(data1[i], 10);
+                            value = Convert.ToInt32(data1[i], 10);
 
-                        toSend[i] = Convert.ToByte(num);
+                        toSend[i] = Convert.ToByte(value);
                     }
                 }
             }
@@ -612,7 +608,7 @@ namespace SF20
                 string kStr = Get_Error_St();
                 if (kStr != "0") { MessageBox.Show(kStr, "エラー", MessageBoxButtons.OK); return Jsol; }
 
-                for (int j = 0; j < 5; j++)
+                for (int j = 0; j < Max_Routine; j++)
                 {
                     for (int i = 0; i < Max_Command_No; i++)
                     {
@@ -724,7 +720,7 @@ namespace SF20
         private int Get_Byte_Adrress(int Rou, int No)
         {
             int add = 0;
-            for (int r = 0; r < 5; r++)
+            for (int r = 0; r < Max_Routine; r++)
             {
                 for (int i = 0; i < Max_Command_No; i++)
                 {
@@ -914,7 +910,7 @@ namespace SF20
         private int Get_Com_Count()
         {
             int a = 0;
-            for (int i = 0; i < 5; i++)
+            for (int i = 0; i < Max_Routine; i++)
             {
                 for (int j = 0; j < Max_Command_No; j++)
                 {
@@ -938,7 +934,7 @@ namespace SF20
         /// </summary>
         private void Delete_Program()
         {
-            for (int i = 0; i < 5; i++)
+            for (int i = 0; i < Max_Routine; i++)
             {
                 for (int j = 0; j < Max_Command_No; j++)
                 {
@@ -948,7 +944,7 @@ namespace SF20
                     Com_Info[i, j].y = 0;
                     Com_Info[i, j].Next_No = null;
                     Com_Info[i, j].Next_No2 = null;
-                    Com_Info[i, j].Before_No = null; ;
+                    Com_Info[i, j].Before_No = null;
                     Com_Info[i, j].Para = null;
                 }
             }
@@ -1035,7 +1031,7 @@ namespace SF20
         /// </summary>
         private void Create_Save_List()
         {
-            List<string> Temp = new List<string>();
+            List<string> Temp;
             Save_List.Clear();
             Temp = Create_Share_List();
             if (Temp.Count == 0)
@@ -1062,7 +1058,7 @@ namespace SF20
             {
                 Save_List.Add(MyConst.SubTitle[i]);
             }
-            for (int j = 0; j < 5; j++)
+            for (int j = 0; j < Max_Routine; j++)
             {
                 for (int i = 0; i < Max_Command_No; i++)
                 {
@@ -1083,8 +1079,7 @@ namespace SF20
             if (Save_List[0] == "OK")
             {
                 Save_List.Add("SEND");
-                List<string> Js = new List<string>();
-                Js = Create_Data_List();
+                List<string> Js = Create_Data_List();
                 // The frame bytes, first and last, are dropped, so the stored list holds only the
                 // program body, whose own values may be 240 or 250.
                 for (int k = 1; k < Js.Count - 1; k++) { Save_List.Add(Js[k]); }

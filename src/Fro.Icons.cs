@@ -59,7 +59,7 @@ namespace SF20 {
 					// never shown.
 					control = this.Controls.Find( "DropPanel", true );
 					if( control.Length>0 ) {
-						((PictureBox)(control[0])).Controls.Add( Drop_Image[u] );
+						control[0].Controls.Add( Drop_Image[u] );
 						// Keeps the new icon above anything already on the panel at the same spot.
 						Drop_Image[u].BringToFront();
 					}
@@ -70,16 +70,14 @@ namespace SF20 {
     	// 総バイト数割り出し
     	private int Get_Total_Byte_Count() {
         	int total_byte_count = 0;
-			int i = 0;
 			// Counts every routine from 0 to 4, not just Access_Routine, so the total covers the
 			// whole device.
-			for( int u=0; u<5 ; u++ ) {
+			for( int u=0; u<Max_Routine ; u++ ) {
     	    	for( int t=0; t<Max_Command_No; t++ ) {
     	        	if( string.IsNullOrEmpty(Com_Info[u,t].Command_Name) == false ) {
     	            	// For example a "start" (2), a "full_time" with first field "0" (6) and an
     	            	// "end" (1) give 9 bytes.
-    	            	i = Get_Command_Byte( Com_Info[u,t].Command_Name, Com_Info[u,t].Para );
-    	            	total_byte_count += i ;
+    	            	total_byte_count += Get_Command_Byte( Com_Info[u,t].Command_Name, Com_Info[u,t].Para );
     	        	}
     	    	}
 			}
@@ -181,7 +179,7 @@ namespace SF20 {
             	// duplicate name would leave one behind.
             	Control[] control = this.Controls.Find( "Para_Label" + i, true );
 			    if( control.Length>0 ) {
-        	    	((Label)(control[0])).Dispose();
+        	    	control[0].Dispose();
         		}
         	}
 
@@ -189,7 +187,7 @@ namespace SF20 {
         	for( i=0; i<7; i++ ) {
             	Control[] control = this.Controls.Find( "Color_Disp" + i, true );
 			    if( control.Length>0 ) {
-        	    	((Panel)(control[0])).Dispose();
+        	    	control[0].Dispose();
         		}
 			}
 
@@ -197,7 +195,7 @@ namespace SF20 {
         	for( i=0; i<4; i++ ) {
             	Control[] control = this.Controls.Find( "Para_Edit" + i, true );
 			    if( control.Length>0 ) {
-        	    	((TextBox)(control[0])).Dispose();
+        	    	control[0].Dispose();
         		}
         	}
 
@@ -205,32 +203,32 @@ namespace SF20 {
         	for( i=0; i<4; i++ ) {
             	Control[] control = this.Controls.Find( "Para_TrackBar" + i, true );
 			    if( control.Length>0 ) {
-	           		((TrackBar)(control[0])).Dispose();
+	           		control[0].Dispose();
 				}
         	}
 
 			{
 	            Control[] control = this.Controls.Find( "Color_Panel", true );
 				if( control.Length>0 ) {
-	        		((Panel)(control[0])).Dispose();
+	        		control[0].Dispose();
 				}
 			}
 			{
 	            Control[] control = this.Controls.Find( "Color_Combo", true );
 				if( control.Length>0 ) {
-	        		((ComboBox)(control[0])).Dispose();
+	        		control[0].Dispose();
 				}
 			}
 			{
 	            Control[] control = this.Controls.Find( "hour_Combo", true );
 				if( control.Length>0 ) {
-	        		((ComboBox)(control[0])).Dispose();
+	        		control[0].Dispose();
 				}
 			}
 			{
 	            Control[] control = this.Controls.Find( "minute_Combo", true );
 				if( control.Length>0 ) {
-	        		((ComboBox)(control[0])).Dispose();
+	        		control[0].Dispose();
 				}
 			}
 		}
@@ -241,12 +239,12 @@ namespace SF20 {
         	// absent.
         	Control[] control = this.Controls.Find( "OK_Button", true );
 		    if( control.Length>0 ) {
-        	    ((Button)(control[0])).Dispose();
+        	    control[0].Dispose();
         	}
 			{
 	            Control[] control2 = this.Controls.Find( "Command_Kind_Combo", true );
 				if( control2.Length>0 ) {
-	                ((ComboBox)(control2[0])).Dispose();
+	                control2[0].Dispose();
 				}
 			}
 		}
