@@ -1,5 +1,3 @@
-using HidSharp;
-using Microsoft.Win32;
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
@@ -473,7 +471,7 @@ namespace SF20
                         // The next node is expected in the next slot. If the next pass rejoins an
                         // existing node instead, that link is overwritten with the existing node's
                         // image number.
-                        Com_Info[routine_no, Image_No].Next_No = ((Image_No + 1)).ToString();
+                        Com_Info[routine_no, Image_No].Next_No = (Image_No + 1).ToString();
                     }
 
                     Com_Info[routine_no, Image_No].x = x;
@@ -509,7 +507,7 @@ namespace SF20
                                     List.RemoveAt(j);
                                     // The new branch will start in the slot after this "end" node,
                                     // which is where Get_Image_No is expected to point next.
-                                    Com_Info[routine_no, int.Parse(Befor_No)].Next_No2 = ((Image_No + 1)).ToString();
+                                    Com_Info[routine_no, int.Parse(Befor_No)].Next_No2 = (Image_No + 1).ToString();
                                     if_flag = false;
                                     x = Com_Info[routine_no, int.Parse(Befor_No)].x + 150;
                                     y = Com_Info[routine_no, int.Parse(Befor_No)].y + 80;
@@ -591,8 +589,7 @@ namespace SF20
 
         private void 消費メモリの表示ToolStripMenuItem_Click(object sender, EventArgs e)
         {
-            // The count is shown against a fixed total of 120 commands.
-            MessageBox.Show("総命令数は" + "　" + Get_Total_Byte_Count().ToString() + " / 120" + "　です。", "確認", MessageBoxButtons.OK);
+            MessageBox.Show("総命令数は" + "　" + Get_Total_Byte_Count().ToString() + " / " + MyConst.MAX_Total_Byte_Count.ToString() + "　です。", "確認", MessageBoxButtons.OK);
         }
 
         private void 送信データの表示ToolStripMenuItem_Click(object sender, EventArgs e)
@@ -710,8 +707,7 @@ namespace SF20
         private void ヘルプToolStripMenuItem_Click(object sender, EventArgs e)
         {
             var pro = new Process();
-            var oppath = "";
-            oppath = Application.StartupPath + "\\HTML\\Navi\\SF-20navi.html";
+            var oppath = Application.StartupPath + "\\HTML\\Navi\\SF-20navi.html";
 
             pro.StartInfo.FileName = oppath;
             pro.Start();
@@ -725,8 +721,7 @@ namespace SF20
         /// </summary>
         private void STEP1アイコンで表示ToolStripMenuItem_Click(object sender, EventArgs e)
         {
-            List<string> dataList = new List<string>();
-            dataList = Create_Data_List();
+            List<string> dataList = Create_Data_List();
 
             if (dataList.Count == 0)
             {

@@ -1,15 +1,11 @@
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
-using System.Data;
 using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
-using HidSharp;
-using System.Data.SqlTypes;
 using System.IO;
 using System.Threading;
-using System.Timers;
 
 namespace SF20
 {
@@ -255,7 +251,7 @@ namespace SF20
         private void device_DataRecieved(object sender, DeviceDataEventArgs e)
         {
             string strDisplay;
-            byte[] date = e.data;
+            byte[] data = e.data;
 
             // Each packet appends one line ending in "\r\n", so Lines has an empty last element
             // and Length - 2 is the newest entry. Once a "0000" separator has been appended, the
@@ -266,7 +262,7 @@ namespace SF20
 
             // The packet becomes hex text with no separators. For example, bytes 00 11 2A give
             // "00112A", so every byte takes two characters.
-            strDisplay = BitConverter.ToString(date).Replace("-", "");
+            strDisplay = BitConverter.ToString(data).Replace("-", "");
 
             if (Jikko_Flag == true)
             {
@@ -515,7 +511,7 @@ namespace SF20
             try
             {
                 //グラフィック初期設定
-                DropPanel.Image = (Image)new Bitmap(Screen.PrimaryScreen.WorkingArea.Width, DropPanel.Height);
+                DropPanel.Image = new Bitmap(Screen.PrimaryScreen.WorkingArea.Width, DropPanel.Height);
                 // All flowchart drawing goes through this Graphics into the bitmap. It becomes
                 // visible only after DropPanel.Refresh.
                 grfx = Graphics.FromImage(DropPanel.Image);
@@ -542,7 +538,7 @@ namespace SF20
                 Access_Routine = 0;
 
             }
-            catch (Exception WE)
+            catch (Exception)
             {
                 // Any failure during setup shows only this message, and grfx may be left null for
                 // later drawing.
@@ -566,11 +562,10 @@ namespace SF20
             //幅設定
             if (Get_Width > 780)
             {
-                // The division is integer arithmetic, done before the + 0.5. On a 1920-wide area
-                // this gives 1920*3/4 = 1440 wide and 1920/8 = 240 from the left, which centres
-                // the window.
-                iWidth = (int)Math.Floor(Screen.GetWorkingArea(this).Width * 3 / 4 + 0.5);
-                this.Left = (int)Math.Floor(Screen.GetWorkingArea(this).Width / 8 + 0.5);
+                // On a 1920-wide area this gives 1920*3/4 = 1440 wide and 1920/8 = 240 from the
+                // left, which centres the window.
+                iWidth = Screen.GetWorkingArea(this).Width * 3 / 4;
+                this.Left = Screen.GetWorkingArea(this).Width / 8;
             }
             else
             {
@@ -582,8 +577,8 @@ namespace SF20
             {
                 // Height works the same way. A 1040-high area gives 780 high, placed 130 from the
                 // top.
-                iHeight = (int)Math.Floor(Screen.GetWorkingArea(this).Height * 3 / 4 + 0.5);
-                this.Top = (int)Math.Floor(Screen.GetWorkingArea(this).Height / 8 + 0.5);
+                iHeight = Screen.GetWorkingArea(this).Height * 3 / 4;
+                this.Top = Screen.GetWorkingArea(this).Height / 8;
             }
             else
             {
@@ -645,11 +640,11 @@ namespace SF20
             if (e.Button == MouseButtons.Left)
             {
                 PictureBox pb = (PictureBox)sender;
-                Bitmap bp = (Bitmap)((PictureBox)sender).Image;
+                Bitmap bp = (Bitmap)pb.Image;
                 // The bitmap itself is the drag payload, and DragDrop copies it into the new
                 // flowchart icon.
                 DataObject dt = new DataObject(DataFormats.Bitmap, bp);
-                DragDropEffects DragDropResult = pb.DoDragDrop(dt, DragDropEffects.All);
+                pb.DoDragDrop(dt, DragDropEffects.All);
             }
         }
         private void DropPanel_DragEnter(object sender, DragEventArgs e)
@@ -771,7 +766,7 @@ namespace SF20
                 Drop_Image[Access_Image_No].Name = "Drop_Image" + Access_Image_No.ToString();
                 Drop_Image[Access_Image_No].BackColor = Color.White;
                 // The icon shows the dragged bitmap. AutoSize sizes the box to that image.
-                Drop_Image[Access_Image_No].Image = (Image)(Bitmap)e.Data.GetData(DataFormats.Bitmap, false);
+                Drop_Image[Access_Image_No].Image = (Bitmap)e.Data.GetData(DataFormats.Bitmap, false);
                 Drop_Image[Access_Image_No].ContextMenuStrip = contextMenuStrip1;
 
                 //デリゲード初期設定
@@ -792,7 +787,7 @@ namespace SF20
                 // is stored without a visible icon.
                 if (cbBtns.Length > 0)
                 {
-                    ((PictureBox)cbBtns[0]).Controls.Add(Drop_Image[Access_Image_No]);
+                    cbBtns[0].Controls.Add(Drop_Image[Access_Image_No]);
                     Drop_Image[Access_Image_No].BringToFront();
                 }
 
@@ -834,12 +829,12 @@ namespace SF20
                         {
                             if((ColorData[1] == "0") && (ColorData[2] == "0") && (ColorData[3] == "0"))
                             {
-                                ((PictureBox)cbColor[0]).BackColor =
+                                cbColor[0].BackColor =
                             Color.FromArgb(128, 128, 128);
 
                             } else
                             {
-                                ((PictureBox)cbColor[0]).BackColor =
+                                cbColor[0].BackColor =
                             Color.FromArgb(int.Parse(ColorData[1]), int.Parse(ColorData[2]), int.Parse(ColorData[3]));
 
                             }
@@ -852,12 +847,12 @@ namespace SF20
                             if (ColorData[0] == "1")
                             {
 
-                                ((PictureBox)cbColor[0]).BackColor =
+                                cbColor[0].BackColor =
                                     Color.FromArgb(128, 128, 128);
                             }
                             else
                             {
-                                ((PictureBox)cbColor[0]).BackColor =
+                                cbColor[0].BackColor =
                                     MyFunction.Get_ColorName(ColorData[1]);
                             }
                         }
@@ -874,12 +869,11 @@ namespace SF20
                     Click_No.Clear();
                 }
                 //ここからデータバイト数チェック
-                int Count = 0;
-                Count = Get_Total_Byte_Count();
+                int Count = Get_Total_Byte_Count();
                 // The program has to fit in 120 bytes. Over that, the new command is rolled back
                 // completely: its slot is cleared, the icons are rebuilt and the canvas is
                 // repainted. Nothing is recorded for undo.
-                if (Count > 120)
+                if (Count > MyConst.MAX_Total_Byte_Count)
                 {
                     MessageBox.Show("これ以上命令を追加できません。(バイト数オーバー)", "警告", MessageBoxButtons.OK);
                     Drop_Image_Dispose();
@@ -901,7 +895,7 @@ namespace SF20
                 UndoList_Adjust();
             }
 
-            catch (Exception n)
+            catch (Exception)
             {
                 // Any failure while placing a command ends here. Slots already written stay as
                 // they are.
@@ -989,7 +983,7 @@ namespace SF20
                 if (cbBtn.Length > 0)
                 {
 
-                    ((PictureBox)cbBtn[0]).Dispose();
+                    cbBtn[0].Dispose();
                 }
             }
         }

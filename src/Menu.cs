@@ -38,13 +38,13 @@ namespace SF20
             {
                 // Launched as a separate process from a path under the program folder; a missing
                 // file throws here.
-                Process pro = Process.Start(Application.StartupPath + "\\Network\\SF18.exe");
+                Process.Start(Application.StartupPath + "\\Network\\SF18.exe");
             }
             else if (click == "blockbtn")
             {
                 // ブロックバトルの起動
 
-                Process pro = Process.Start(Application.StartupPath + "\\BP\\SF-20BP.exe");
+                Process.Start(Application.StartupPath + "\\BP\\SF-20BP.exe");
             }
             else
             {
@@ -167,7 +167,7 @@ namespace SF20
             {
                 // Opens the guide with the program registered for .html files; the menu stays
                 // visible.
-                Process pro = Process.Start(Application.StartupPath + "\\HTML\\Navi\\SF-20navi.html");
+                Process.Start(Application.StartupPath + "\\HTML\\Navi\\SF-20navi.html");
             }
 
             else if (click == "Menupicture9")
@@ -220,7 +220,7 @@ namespace SF20
 
         private void pictureBox10_Click(object sender, EventArgs e)
         {
-            Process pro = Process.Start(Application.StartupPath + "\\HTML\\program.pdf");
+            Process.Start(Application.StartupPath + "\\HTML\\program.pdf");
         }
 
         private void Menu_Load(object sender, EventArgs e)

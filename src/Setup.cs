@@ -4,7 +4,7 @@ using System.Windows.Forms;
 namespace SF20
 {
     /// <summary>
-    /// Setup 画面(最初のコミットには名前しかない)。閉じるとメニューに戻る。
+    /// Setup 画面。閉じるとメニューに戻る。
     /// </summary>
     public class Setup : Form
     {

@@ -4,7 +4,7 @@ using System.Windows.Forms;
 namespace SF20
 {
     /// <summary>
-    /// Sound 画面(最初のコミットには名前しかない)。閉じるとメニューに戻る。
+    /// Sound 画面。閉じるとメニューに戻る。
     /// </summary>
     public class Sound : Form
     {

@@ -4,7 +4,7 @@ using System.Windows.Forms;
 namespace SF20
 {
     /// <summary>
-    /// TimeAdjust 画面(最初のコミットには名前しかない)。閉じるとメニューに戻る。
+    /// TimeAdjust 画面。閉じるとメニューに戻る。
     /// </summary>
     public class TimeAdjust : Form
     {
